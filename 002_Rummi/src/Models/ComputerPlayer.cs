@@ -1296,7 +1296,7 @@ namespace Rummi.Models
                     {
                         var fromVisualSet = item.VisualSet;
 
-                        fromVisualSet.RemoveStone(item, this.Game);
+                        fromVisualSet.RemoveStone(item, this.Game, -1);
 
                         if (fromVisualSet.Stones.Count == 0 && fromVisualSet.Set != null && Game.Sets.Contains(fromVisualSet.Set))
                         {
@@ -1319,7 +1319,7 @@ namespace Rummi.Models
                         Movements.Add(new Events.AddStoneFromRackMove { Stone = item, TransformY = -(set.VisualSet.Y)-200});
                         this.Game.Trace("Remove rackstone {0}", item);
                     }
-                    set.VisualSet.AddStone(item, this.Game);
+                    set.VisualSet.AddStone(item, this.Game, -1);
                 }
                 set.VisualSet.IsLocked = false;
                 return;
@@ -1356,7 +1356,7 @@ namespace Rummi.Models
                 if (stone.VisualSet != null)
                 {
                     var v = stone.VisualSet;
-                    v.RemoveStone(stone, this.Game);
+                    v.RemoveStone(stone, this.Game, -1);
                     if (v.Stones.Count == 0 && v.Set != null && this.Game.Sets.Contains(v.Set))
                     {
                         this.Game.Sets.Remove(v.Set);
@@ -1397,37 +1397,7 @@ namespace Rummi.Models
                 }
                 foreach (var gg in g)
                 {
-                    var newset = new StoneGroup(gg.Stones);
-                    newset.Sort(StoneValueComparer.CurrentEnd);
-                    if (!newset.IsSplit)
-                    {
-                        var newset2 = new StoneGroup(gg.Stones);
-                        newset2.Sort(StoneValueComparer.CurrentEnd);
-                        if (!newset2.IsSplit)
-                        {
-                            if (newset.Stones.Count(s => s.IsJoker) > 4)
-                            {
-                                while (newset.Stones.Count(s => s.Value == 0) > 1)
-                                {
-                                    if (Game.Random.Next(10) < 5)
-                                    {
-                                        newset.Remove(newset.Stones.Last(s => s.Value == 0));
-                                    }
-                                    else
-                                    {
-                                        newset.Remove(newset.Stones.First(s => s.Value == 0));
-                                    }
-                                }
-
-                                newset.Sort(StoneValueComparer.CurrentEnd);
-                            }
-                            if (!newset2.IsSplit)
-                            {
-                                newset.IsRun = true;
-                            }
-                            yield return newset;
-                        }
-                    }
+                    yield return gg;
                 }
             }
 

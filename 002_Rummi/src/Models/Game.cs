@@ -350,13 +350,13 @@ namespace Rummi.Models
         }
 
         /// <summary>
-        /// IDs follow a fixed order: red, green, blue, yellow, with each value given two
+        /// IDs follow a fixed order: red, green, black, yellow, with each value given two
         /// consecutive IDs. Red 1..13 therefore gets 0..25 and green 1 gets 26 and 27. The two
         /// jokers have value 0 and get IDs 104 (red) and 105 (black).
         /// </summary>
         private static List<Stone> CreateStones()
         {
-            StoneColor[] scs = { StoneColor.Red, StoneColor.Green, StoneColor.Blue, StoneColor.Yellow };
+            StoneColor[] scs = { StoneColor.Red, StoneColor.Green, StoneColor.Black, StoneColor.Yellow };
 
             var list = new List<Stone>();
 

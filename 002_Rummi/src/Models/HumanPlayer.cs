@@ -698,10 +698,10 @@ namespace Rummi.Models
 
             var pt = canvasPos.Subtract(stonePos);
 
-            // The hit rectangle snaps to the 60-pixel column grid and 90-pixel row grid. For
-            // example pt (130, 100) gives x=120, y=(115/90)*90=90, and with 3 stones the width is
+            // The hit rectangle snaps to the 60-pixel column grid and 95-pixel row grid. For
+            // example pt (130, 100) gives x=120, y=(115/95)*95=95, and with 3 stones the width is
             // 180.
-            var stoneRect = new Rect( ((int)pt.X / 60) * 60, ( ((int)pt.Y +15)/ 90) * 90, 60 * set.Stones.Count, 77);
+            var stoneRect = new Rect( ((int)pt.X / 60) * 60, ( ((int)pt.Y +15)/ 95) * 95, 60 * set.Stones.Count, 77);
 
             VisualSet newSet = this.Game.VisualSets.FirstOrDefault(vs => vs != set && vs.Rect.IntersectsWith(stoneRect));
 
@@ -843,13 +843,9 @@ namespace Rummi.Models
                         else
                         {
                             
-                            // The first tile of a lower colour marks the insert point for a colour
-                            // not yet on the rack. When there is none, the tile goes at index 0.
-                            indexOfStone = this.RackStones.FirstIndex(s => s.Color < stone.Color);
-                            if (indexOfStone == -1)
-                            {
-                                indexOfStone = 0;
-                            }
+                            // The first tile of a higher colour marks the insert point for a colour
+                            // not yet on the rack. -1 means none is higher, so it is appended.
+                            indexOfStone = this.RackStones.FirstIndex(s => s.Color > stone.Color);
                         }
                     }
                     if (sort == DefaultSort.Value)

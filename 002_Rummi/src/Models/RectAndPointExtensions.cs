@@ -121,8 +121,8 @@ namespace Rummi.Models
                           }
                           return matches;
                       });
-            // A run reaching 14 has gone past 13, for example 12, 13, joker.
-            if (isValid && value == 14)
+            // A run past 13 is invalid, for example 12, 13, joker or 12, 13, joker, joker.
+            if (isValid && value > 13)
                 isValid = false;
 
             if (set is VisualSet)

@@ -97,8 +97,8 @@ namespace Rummi.ViewModels
                 if (this.Game != null)
                 {
                     // The opponent is matched by its position among computer players, so CPU1 is
-                    // the first ComputerPlayer in Opponents, not the first opponent.
-                    var cp1 = this.Game.Opponents.OfType<ComputerPlayer>().ElementAtOrDefault(0);
+                    // the first ComputerPlayer in ComputerOpponents, not the first opponent.
+                    var cp1 = this.Game.ComputerOpponents.OfType<ComputerPlayer>().ElementAtOrDefault(0);
                     if (cp1 != null)
                         cp1.Name = s;
                 }
@@ -111,7 +111,7 @@ namespace Rummi.ViewModels
                     Models.Stats.Stats.Current.Value.Hard.ComputerPlayer2Scores.PlayerName = s;
                     if (this.Game != null)
                     {
-                        var cp2 = this.Game.Opponents.OfType<ComputerPlayer>().ElementAtOrDefault(1);
+                        var cp2 = this.Game.ComputerOpponents.OfType<ComputerPlayer>().ElementAtOrDefault(1);
                         if (cp2 != null)
                             cp2.Name = s;
                     }
@@ -125,7 +125,7 @@ namespace Rummi.ViewModels
                 Models.Stats.Stats.Current.Value.Hard.ComputerPlayer3Scores.PlayerName = s;
                 if (this.Game != null)
                 {
-                    var cp3 = this.Game.Opponents.OfType<ComputerPlayer>().ElementAtOrDefault(2);
+                    var cp3 = this.Game.ComputerOpponents.OfType<ComputerPlayer>().ElementAtOrDefault(2);
                     if (cp3 != null)
                         cp3.Name = s;
                 }

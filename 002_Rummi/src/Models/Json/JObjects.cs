@@ -99,7 +99,7 @@ namespace Rummi.Models.Json
             IsRun = set.IsRun;
             Row = set.Row;
             Column = set.Column;
-            ID = ID;
+            ID = set.ID;
         }
     }
 }
