@@ -5,7 +5,6 @@ using Windows.ApplicationModel;
 using Windows.ApplicationModel.Activation;
 using Windows.ApplicationModel.DataTransfer;
 using Windows.ApplicationModel.Resources;
-using Windows.Phone.UI.Input;
 using Windows.UI.ApplicationSettings;
 using Windows.UI.Core;
 using Windows.UI.Popups;
@@ -55,9 +54,20 @@ namespace Rummi
         }
 
         /// <summary>
+        /// Shows MasterPage as the window's content; RootFrame_Loaded does the rest.
+        /// </summary>
+        protected override void OnLaunched(LaunchActivatedEventArgs e)
+        {
+            var root = new MasterPage();
+            root.Loaded += RootFrame_Loaded;
+            Window.Current.Content = root;
+            Window.Current.Activate();
+        }
+
+        /// <summary>
         /// Invoked when an unhandled exception occurs
         /// </summary>
-        private void App_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        private void App_UnhandledException(object sender, Windows.UI.Xaml.UnhandledExceptionEventArgs e)
         {
             var ex = e.Exception;
             ReportException(ex);
@@ -228,6 +238,7 @@ namespace Rummi
                 return;
 
             _contentLoaded = true;
+            global::Windows.UI.Xaml.Application.LoadComponent(this, new global::System.Uri("ms-appx:///App.xaml"));
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ using System.ComponentModel;
 using Windows.ApplicationModel;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls
 {
@@ -61,9 +62,15 @@ namespace Rummi.Views.Controls
             RummiSettingsFlyout.Current.ShowIndependent();
         }
 
+        private void ButtonResume_Click(object sender, RoutedEventArgs e)
+        {
+            ((App)Application.Current).ViewModel.ResumeCommand.Execute(null);
+        }
+
         private void ButtonLevel_Click(object sender, RoutedEventArgs e)
         {
             OnStartLevelClicked();
+            ((App)Application.Current).ViewModel.StartLevelCommand.Execute(((Button)sender).Tag);
         }
 
         private void OnStartLevelClicked()

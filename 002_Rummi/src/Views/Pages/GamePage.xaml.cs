@@ -73,6 +73,19 @@ namespace Rummi.Views.Pages
 		/// </summary>
 		private Storyboard _storyboardComputerAnimation;
 
+		public GamePage()
+		{
+			this.InitializeComponent();
+			this.navigationHelper = new ReflectionIT.Windows8.Helpers.NavigationHelper(this);
+			this.navigationHelper.LoadState += navigationHelper_LoadState;
+			this.navigationHelper.SaveState += navigationHelper_SaveState;
+			this.ViewModel = ((App)Application.Current).ViewModel;
+			this.DataContext = this.ViewModel;
+			this.SizeChanged += Page_SizeChanged;
+			this.Spelbord.SizeChanged += Bord_SizeChanged;
+			this.KeyDown += GamePage_KeyDown;
+		}
+
 		public ReflectionIT.Windows8.Helpers.NavigationHelper NavigationHelper
 		{
 			get

@@ -17,6 +17,12 @@ namespace Rummi.Views.Pages
 {
     public sealed partial class MasterPage : Page
     {
+        public MasterPage()
+        {
+            this.InitializeComponent();
+            this.SizeChanged += MasterPage_SizeChanged;
+        }
+
         public Frame ContentFrame
         {
             get { return contentFrame; }

@@ -1,0 +1,8 @@
+// Stand-in for Windows.ApplicationModel.Activation.LaunchActivatedEventArgs, given to OnLaunched.
+namespace Windows.ApplicationModel.Activation
+{
+    public sealed class LaunchActivatedEventArgs
+    {
+        public string Arguments { get; internal set; } = "";
+    }
+}

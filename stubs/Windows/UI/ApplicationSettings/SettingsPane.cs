@@ -1,0 +1,43 @@
+// Stand-in for Windows.UI.ApplicationSettings' settings charm: Show raises CommandsRequested,
+// whose request collects the app's commands.
+using System.Collections.Generic;
+using Windows.Foundation;
+using Windows.UI.Popups;
+
+namespace Windows.UI.ApplicationSettings
+{
+    public sealed class SettingsPane
+    {
+        static readonly SettingsPane current = new SettingsPane();
+
+        public static SettingsPane GetForCurrentView() => current;
+
+        public event TypedEventHandler<SettingsPane, SettingsPaneCommandsRequestedEventArgs> CommandsRequested;
+
+        public static void Show() => current.CommandsRequested?.Invoke(current, new SettingsPaneCommandsRequestedEventArgs());
+    }
+
+    public sealed class SettingsPaneCommandsRequestedEventArgs
+    {
+        public SettingsPaneCommandsRequest Request { get; } = new SettingsPaneCommandsRequest();
+    }
+
+    public sealed class SettingsPaneCommandsRequest
+    {
+        public IList<SettingsCommand> ApplicationCommands { get; } = new List<SettingsCommand>();
+    }
+
+    public sealed class SettingsCommand : IUICommand
+    {
+        public SettingsCommand(object settingsCommandId, string label, UICommandInvokedHandler handler)
+        {
+            Id = settingsCommandId;
+            Label = label;
+            Invoked = handler;
+        }
+
+        public object Id { get; set; }
+        public string Label { get; set; }
+        public UICommandInvokedHandler Invoked { get; set; }
+    }
+}
