@@ -17,8 +17,5 @@ namespace Windows.UI
 
 namespace Windows.UI.Text
 {
-    public struct FontWeight
-    {
-        public ushort Weight;
-    }
+    public struct FontWeight { }
 }

@@ -44,7 +44,6 @@ namespace Windows.UI.Core
     {
         internal WindowActivatedEventArgs(CoreWindowActivationState state) { WindowActivationState = state; }
         public CoreWindowActivationState WindowActivationState { get; }
-        public bool Handled { get; set; }
     }
 
     public sealed class CoreWindow

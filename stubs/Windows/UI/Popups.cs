@@ -11,7 +11,6 @@ namespace Windows.UI.Popups
 
     public interface IUICommand
     {
-        object Id { get; set; }
         UICommandInvokedHandler Invoked { get; set; }
         string Label { get; set; }
     }
@@ -23,7 +22,6 @@ namespace Windows.UI.Popups
             Label = label;
             Invoked = action;
         }
-        public object Id { get; set; }
         public UICommandInvokedHandler Invoked { get; set; }
         public string Label { get; set; }
     }

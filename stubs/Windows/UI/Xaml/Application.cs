@@ -121,10 +121,9 @@ namespace Windows.UI.Xaml
         {
             if (_content is FrameworkElement fe)
             {
-                var old = new Size(fe.ActualWidth, fe.ActualHeight);
                 fe.ActualWidth = Bounds.Width;
                 fe.ActualHeight = Bounds.Height;
-                fe.Raise("SizeChanged", new SizeChangedEventArgs { PreviousSize = old, NewSize = new Size(Bounds.Width, Bounds.Height) });
+                fe.Raise("SizeChanged", new SizeChangedEventArgs { NewSize = new Size(Bounds.Width, Bounds.Height) });
                 fe.Raise("Loaded", new RoutedEventArgs());
             }
         }

@@ -13,12 +13,6 @@ namespace Windows.UI.Xaml.Controls
 
     public class Control : FrameworkElement
     {
-        public Brush Background { get; set; }
-        public Brush Foreground { get; set; }
-        public Brush BorderBrush { get; set; }
-        public double FontSize { get; set; } = 14;
-        public bool IsEnabled { get; set; } = true;
-
         public bool Focus(FocusState value) => true;
     }
 
@@ -67,7 +61,7 @@ namespace Windows.UI.Xaml.Controls
         {
             var page = (Page)Activator.CreateInstance(entry.Item1);
             page.Frame = this;
-            var e = new NavigationEventArgs { Content = page, Parameter = entry.Item2, NavigationMode = mode, SourcePageType = entry.Item1 };
+            var e = new NavigationEventArgs { Parameter = entry.Item2, NavigationMode = mode };
             (Content as Page)?.OnNavigatedFrom(e);
             _current = entry;
             Content = page;
@@ -76,11 +70,7 @@ namespace Windows.UI.Xaml.Controls
         }
     }
 
-    public sealed class AppBar : ContentControl
-    {
-        public bool IsOpen { get; set; }
-        public bool IsSticky { get; set; }
-    }
+    public sealed class AppBar : ContentControl { }
 
     public class Button : ButtonBase { }
 
@@ -91,21 +81,15 @@ namespace Windows.UI.Xaml.Controls
         public double FontSize { get; set; } = 14;
     }
 
-    public class TextBox : Control
-    {
-        public string Text { get; set; }
-    }
+    public class TextBox : Control { }
 
     public sealed class Image : FrameworkElement
     {
-        public ImageSource Source { get; set; }
         public event RoutedEventHandler ImageOpened;
     }
 
     public class ItemsControl : Control
     {
-        public object ItemsSource { get; set; }
-
         /// <summary>
         /// No templates are applied here, so no item has a container.
         /// </summary>
@@ -123,7 +107,6 @@ namespace Windows.UI.Xaml.Controls
     public class Panel : FrameworkElement
     {
         public UIElementCollection Children { get; } = new UIElementCollection();
-        public Brush Background { get; set; }
         public TransitionCollection ChildrenTransitions { get; set; }
     }
 
@@ -136,7 +119,6 @@ namespace Windows.UI.Xaml.Controls
     {
         public static readonly DependencyProperty ZIndexProperty = DependencyProperty.RegisterAttached("ZIndex", typeof(int), typeof(Canvas), null);
         public static void SetZIndex(UIElement element, int value) => element.SetValue(ZIndexProperty, value);
-        public static int GetZIndex(UIElement element) => (int)element.GetValue(ZIndexProperty);
     }
 
     public sealed class RowDefinition : DependencyObject
@@ -176,8 +158,6 @@ namespace Windows.UI.Xaml.Controls.Primitives
 {
     public class ButtonBase : ContentControl
     {
-        public global::System.Windows.Input.ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
         public event RoutedEventHandler Click;
     }
 

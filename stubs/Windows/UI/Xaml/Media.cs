@@ -16,8 +16,6 @@ namespace Windows.UI.Xaml.Media
         public Color Color { get; set; }
     }
 
-    public class ImageSource : DependencyObject { }
-
     public class Transform : DependencyObject { }
 
     public sealed class CompositeTransform : Transform
@@ -88,10 +86,8 @@ namespace Windows.UI.Xaml.Media.Animation
 
     public sealed class DoubleAnimation : Timeline
     {
-        public double? From { get; set; }
         public double? To { get; set; }
         public EasingFunctionBase EasingFunction { get; set; }
-        public bool EnableDependentAnimation { get; set; }
     }
 
     public class ObjectKeyFrame : DependencyObject

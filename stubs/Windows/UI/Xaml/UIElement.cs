@@ -31,16 +31,12 @@ namespace Windows.UI.Xaml
         public GridUnitType GridUnitType { get; }
     }
 
-    public class RoutedEventArgs
-    {
-        public object OriginalSource { get; set; }
-    }
+    public class RoutedEventArgs { }
 
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
     public sealed class SizeChangedEventArgs : RoutedEventArgs
     {
-        public Size PreviousSize { get; internal set; }
         public Size NewSize { get; internal set; }
     }
 
@@ -53,7 +49,6 @@ namespace Windows.UI.Xaml
         public Visibility Visibility { get; set; }
         public double Opacity { get; set; } = 1;
         public Transform RenderTransform { get; set; }
-        public bool IsHitTestVisible { get; set; } = true;
         public IReadOnlyList<Pointer> PointerCaptures => _captures;
 
         public event PointerEventHandler PointerPressed;
@@ -100,9 +95,7 @@ namespace Windows.UI.Xaml
         public double ActualHeight { get; set; }
         public Thickness Margin { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; }
-        public VerticalAlignment VerticalAlignment { get; set; }
         public object Tag { get; set; }
-        public string Name { get; set; }
         public Style Style { get; set; }
         public DependencyObject Parent { get; }
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();

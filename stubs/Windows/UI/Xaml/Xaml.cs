@@ -56,10 +56,8 @@ namespace Windows.UI.Xaml.Navigation
 
     public sealed class NavigationEventArgs
     {
-        public object Content { get; internal set; }
         public object Parameter { get; internal set; }
         public NavigationMode NavigationMode { get; internal set; }
-        public Type SourcePageType { get; internal set; }
     }
 }
 
@@ -71,8 +69,6 @@ namespace Windows.UI.Xaml.Input
     {
         internal Foundation.Point Position;
         public Pointer Pointer { get; internal set; }
-        public bool Handled { get; set; }
-
         public Windows.UI.Input.PointerPoint GetCurrentPoint(UIElement relativeTo) => new Windows.UI.Input.PointerPoint { Position = Position };
     }
 
@@ -81,7 +77,6 @@ namespace Windows.UI.Xaml.Input
     public sealed class KeyRoutedEventArgs : RoutedEventArgs
     {
         public System.VirtualKey Key { get; internal set; }
-        public bool Handled { get; set; }
     }
 
     public delegate void KeyEventHandler(object sender, KeyRoutedEventArgs e);

@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Rummi.Models;
+using Rummi.ViewModels;
+using Windows.Foundation;
+using Windows.Storage;
+using Xunit;
+
+namespace Rummi.Tests
+{
+    /// <summary>
+    /// Shared setup of t2's tests: the app's view model with a freshly dealt game, and tiles named
+    /// "R5" (colour letter B, Y, G or R and value) or "J" (a joker) moved where a test needs them.
+    /// </summary>
+    static class T2
+    {
+        /// <summary>
+        /// Creates the app as App.xaml does, loads its view model and starts a level from the
+        /// menu, the human against one computer, racks unsorted.
+        /// </summary>
+        internal static MainViewModel StartLevel(string level)
+        {
+            var vm = new App().ViewModel;
+            vm.InitAsync().GetAwaiter().GetResult();
+            vm.NumberOfComputerOpponents.Value = 0;
+            vm.DefaultSort.Value = DefaultSort.None;
+            vm.StartLevelCommand.Execute(level);
+            return vm;
+        }
+
+        /// <summary>
+        /// Takes the named tiles out of the pool or the racks, wherever they are.
+        /// </summary>
+        internal static Stone[] Take(Game game, string names) => names.Split(' ').Select(n =>
+        {
+            var holders = new[] { game.Pool }.Concat(game.Players.Select(p => p.RackStones));
+            var stone = holders.SelectMany(h => h).First(s => n == "J" ? s.IsJoker : !s.IsJoker && s.ToString() == n);
+            foreach (var h in holders)
+                h.Remove(stone);
+            foreach (var cp in game.Players.OfType<ComputerPlayer>())
+                cp.RackStones2.Remove(stone);
+            return stone;
+        }).ToArray();
+
+        /// <summary>
+        /// Gives the player just the named tiles; the tiles it held go back to the end of the pool.
+        /// </summary>
+        internal static Stone[] Rack(Player player, string names)
+        {
+            foreach (var s in player.RackStones.ToArray())
+            {
+                player.RackStones.Remove(s);
+                player.Game.Pool.Add(s);
+            }
+            var stones = Take(player.Game, names);
+            foreach (var s in stones)
+                player.RackStones.Add(s);
+            (player as ComputerPlayer)?.RackStones2.AddRange(stones);
+            return stones;
+        }
+
+        /// <summary>
+        /// Lays the named tiles on the table as a set already committed, at a column and row.
+        /// </summary>
+        internal static VisualSet Table(Game game, string names, int column, int row)
+        {
+            var vs = new VisualSet(game);
+            game.VisualSets.Add(vs);
+            vs.AddStones(Take(game, names));
+            vs.Column = column;
+            vs.Row = row;
+            game.SyncSetsWithVisualSets();
+            return vs;
+        }
+
+        /// <summary>
+        /// Drops a tile on the board with its top-left corner at the pixel position, as
+        /// GamePage's release handler does for a tile grabbed at its middle.
+        /// </summary>
+        internal static void Drop(HumanPlayer player, Stone stone, double x, double y) =>
+            player.DropStoneOnBoard(stone, new Point(x + 30, y + 40), new Point(30, 40), null);
+
+        internal static string Names(this System.Collections.Generic.IEnumerable<Stone> stones) => string.Join(" ", stones);
+
+        /// <summary>
+        /// Calls a private handler of a page or control, as its XAML hook would.
+        /// </summary>
+        internal static void Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+
+        /// <summary>
+        /// Waits up to 20 s for an outcome of code that continues on the thread pool.
+        /// </summary>
+        internal static void WaitFor(Func<bool> outcome)
+        {
+            for (var i = 0; i < 2000 && !outcome(); i++)
+                Thread.Sleep(10);
+            Assert.True(outcome());
+        }
+
+        /// <summary>
+        /// Runs the action with standard output captured and returns what it wrote.
+        /// </summary>
+        internal static string Output(Action action, Func<string, bool> until = null)
+        {
+            var old = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(sw));
+            try
+            {
+                action();
+                if (until != null)
+                    WaitFor(() => until(sw.ToString()));
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            return sw.ToString();
+        }
+    }
+}
