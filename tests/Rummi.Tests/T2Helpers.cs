@@ -3,10 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using ReflectionIT.Windows8.Helpers;
 using Rummi.Models;
 using Rummi.ViewModels;
 using Windows.Foundation;
-using Windows.Storage;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml.Media;
 using Xunit;
 
 namespace Rummi.Tests
@@ -23,12 +26,28 @@ namespace Rummi.Tests
         /// </summary>
         internal static MainViewModel StartLevel(string level)
         {
+            Game.Columns = 25;
+            Game.Rows = 20;
             var vm = new App().ViewModel;
             vm.InitAsync().GetAwaiter().GetResult();
             vm.NumberOfComputerOpponents.Value = 0;
             vm.DefaultSort.Value = DefaultSort.None;
             vm.StartLevelCommand.Execute(level);
             return vm;
+        }
+
+        /// <summary>
+        /// A game of the models alone, dealt at the level: the human against the computers.
+        /// </summary>
+        internal static Game NewGame(GameLevel level, int computers = 1)
+        {
+            Game.Columns = 25;
+            Game.Rows = 20;
+            var game = new Game { Level = level };
+            for (var i = 1; i <= computers; i++)
+                game.Players.Add(new ComputerPlayer("CPU" + i, game));
+            game.Start();
+            return game;
         }
 
         /// <summary>
@@ -83,7 +102,15 @@ namespace Rummi.Tests
         internal static void Drop(HumanPlayer player, Stone stone, double x, double y) =>
             player.DropStoneOnBoard(stone, new Point(x + 30, y + 40), new Point(30, 40), null);
 
-        internal static string Names(this System.Collections.Generic.IEnumerable<Stone> stones) => string.Join(" ", stones);
+        internal static string Names(this System.Collections.Generic.IEnumerable<Stone> stones) =>
+            string.Join(" ", stones.Select(s => s.IsJoker ? "J" : s.ToString()));
+
+        /// <summary>
+        /// The element a stone's template would create, as Stone_Loaded receives it.
+        /// </summary>
+        internal static Grid Element(Stone stone) => new Grid { DataContext = stone, RenderTransform = new CompositeTransform() };
+
+        internal static PointerRoutedEventArgs At(double x, double y) => new PointerRoutedEventArgs { Position = new Point(x, y), Pointer = new Windows.UI.Xaml.Input.Pointer() };
 
         /// <summary>
         /// Calls a private handler of a page or control, as its XAML hook would.

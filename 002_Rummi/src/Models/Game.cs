@@ -490,10 +490,6 @@ namespace Rummi.Models
                 ActivePlayer.UsedLastTurn = true;
             }
             SetIsFinished();
-            if (Current != null)
-            {
-                Current.SaveAsync();
-            }
             // Refreshes the outgoing player's command state before the index moves on.
             ActivePlayer.ExecuteCommand.RaiseCanExecuteChanged();
             if (!IsFinished)
@@ -509,6 +505,11 @@ namespace Rummi.Models
             else
             {
                 Trace("Finished by {0}", ActivePlayer.Name);
+            }
+            // Saved once the turn has passed, so a restored game goes on with the next player.
+            if (Current != null)
+            {
+                Current.SaveAsync();
             }
         }
 
