@@ -29,11 +29,11 @@ namespace Rummi.Tests
             frame.Navigate(typeof(GamePage));
             var page = (GamePage)frame.Content;
             foreach (var stone in game.Pool.Concat(game.Players.SelectMany(p => p.RackStones)))
-                T2.Call(page, "Stone_Loaded", T2.Element(stone), new RoutedEventArgs());
+                T1.Call(page, "Stone_Loaded", T2.Element(stone), new RoutedEventArgs());
 
             game.HumanPlayer.Execute();
 
-            T2.WaitFor(() => cpu.IsStarted && game.ActivePlayer is HumanPlayer);
+            T1.WaitFor(() => cpu.IsStarted && game.ActivePlayer is HumanPlayer);
             var set = Assert.Single(game.Sets);
             Assert.Equal(meld.OrderBy(s => s.Color), set.Stones.OrderBy(s => s.Color));
             Assert.Same(set, meld[0].VisualSet.Set);

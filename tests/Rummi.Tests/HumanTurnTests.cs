@@ -37,9 +37,9 @@ namespace Rummi.Tests
             void Drag(Stone stone, double dx)
             {
                 var fe = T2.Element(stone);
-                T2.Call(page, "Stone_PointerPressed", fe, T2.At(100, 100));
+                T1.Call(page, "Stone_PointerPressed", fe, T2.At(100, 100));
                 ((CompositeTransform)fe.RenderTransform).TranslateX = dx;
-                T2.Call(page, "Stone_PointerReleased", fe, T2.At(100 + dx, 100));
+                T1.Call(page, "Stone_PointerReleased", fe, T2.At(100 + dx, 100));
             }
 
             Drag(s[0], 110);
@@ -85,8 +85,8 @@ namespace Rummi.Tests
 
             var fe = T2.Element(s[2]);
             var page = new GamePage();
-            T2.Call(page, "Stone_PointerPressed", fe, T2.At(65, 20));
-            T2.Call(page, "Stone_PointerReleased", fe, T2.At(65, 20));
+            T1.Call(page, "Stone_PointerPressed", fe, T2.At(65, 20));
+            T1.Call(page, "Stone_PointerReleased", fe, T2.At(65, 20));
 
             Assert.Equal("B1 J", human.RackStones.Names());
             Assert.Null(s[2].VisualSet);
@@ -165,9 +165,9 @@ namespace Rummi.Tests
             T2.Drop(human, s[1], 360, 190);
             var page = new GamePage();
 
-            T2.Output(() => Key(page, VirtualKey.P), o => o.Contains("Popup:"));
+            T1.Output(() => Key(page, VirtualKey.P), o => o.Contains("Popup:"));
 
-            T2.WaitFor(() => !human.IsExecuting);
+            T1.WaitFor(() => !human.IsExecuting);
             Assert.Same(human, game.ActivePlayer);
             Assert.Null(s[0].Set);
         }
@@ -186,9 +186,9 @@ namespace Rummi.Tests
                 T2.Drop(human, s[i], 300 + 60 * i, 190);
             var page = new GamePage();
 
-            var output = T2.Output(() => Key(page, VirtualKey.P), o => o.Contains("Dialog:"));
+            var output = T1.Output(() => Key(page, VirtualKey.P), o => o.Contains("Dialog:"));
             Assert.Contains($"Initial meld: In order to place tiles on the table, you must make an initial play of at least {startValue} points", output);
-            T2.WaitFor(() => !human.IsExecuting);
+            T1.WaitFor(() => !human.IsExecuting);
             Assert.Same(human, game.ActivePlayer);
             Assert.False(human.IsStarted);
 
@@ -196,7 +196,7 @@ namespace Rummi.Tests
             var pool = game.Pool.Count;
             Key(page, VirtualKey.P);
 
-            T2.WaitFor(() => game.ActivePlayer is ComputerPlayer);
+            T1.WaitFor(() => game.ActivePlayer is ComputerPlayer);
             Assert.True(human.IsStarted);
             Assert.All(s.Take(4), t => Assert.Same(s[0].VisualSet.Set, t.Set));
             Assert.Equal("B1", human.RackStones.Names());
@@ -214,7 +214,7 @@ namespace Rummi.Tests
 
             human.ExecuteCommand.Execute(null);
 
-            T2.WaitFor(() => game.ActivePlayer is ComputerPlayer);
+            T1.WaitFor(() => game.ActivePlayer is ComputerPlayer);
             Assert.Equal(15, human.RackStones.Count);
             Assert.Contains(drawn, human.RackStones);
             Assert.DoesNotContain(drawn, game.Pool);

@@ -86,12 +86,20 @@ namespace Rummi.Tests
             Assert.True(outcome());
         }
 
-        internal static string Output(Action action)
+        /// <summary>
+        /// Runs the action with standard output captured, until what it wrote meets until if given.
+        /// </summary>
+        internal static string Output(Action action, Func<string, bool> until = null)
         {
             var old = Console.Out;
             var sw = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(sw));
-            try { action(); }
+            try
+            {
+                action();
+                if (until != null)
+                    WaitFor(() => until(sw.ToString()));
+            }
             finally { Console.SetOut(old); }
             return sw.ToString();
         }

@@ -111,42 +111,5 @@ namespace Rummi.Tests
         internal static Grid Element(Stone stone) => new Grid { DataContext = stone, RenderTransform = new CompositeTransform() };
 
         internal static PointerRoutedEventArgs At(double x, double y) => new PointerRoutedEventArgs { Position = new Point(x, y), Pointer = new Windows.UI.Xaml.Input.Pointer() };
-
-        /// <summary>
-        /// Calls a private handler of a page or control, as its XAML hook would.
-        /// </summary>
-        internal static void Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-
-        /// <summary>
-        /// Waits up to 20 s for an outcome of code that continues on the thread pool.
-        /// </summary>
-        internal static void WaitFor(Func<bool> outcome)
-        {
-            for (var i = 0; i < 2000 && !outcome(); i++)
-                Thread.Sleep(10);
-            Assert.True(outcome());
-        }
-
-        /// <summary>
-        /// Runs the action with standard output captured and returns what it wrote.
-        /// </summary>
-        internal static string Output(Action action, Func<string, bool> until = null)
-        {
-            var old = Console.Out;
-            var sw = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(sw));
-            try
-            {
-                action();
-                if (until != null)
-                    WaitFor(() => until(sw.ToString()));
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            return sw.ToString();
-        }
     }
 }
