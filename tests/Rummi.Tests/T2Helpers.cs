@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using ReflectionIT.Windows8.Helpers;
 using Rummi.Models;
 using Rummi.ViewModels;
@@ -28,12 +25,8 @@ namespace Rummi.Tests
         {
             Game.Columns = 25;
             Game.Rows = 20;
-            var vm = new App().ViewModel;
-            vm.InitAsync().GetAwaiter().GetResult();
-            vm.NumberOfComputerOpponents.Value = 0;
-            vm.DefaultSort.Value = DefaultSort.None;
-            vm.StartLevelCommand.Execute(level);
-            return vm;
+            Windows.Storage.ApplicationData.Current.RoamingSettings.Values[nameof(MainViewModel.DefaultSort)] = (int)DefaultSort.None;
+            return T1.Play(level);
         }
 
         /// <summary>
