@@ -1,6 +1,8 @@
 // Stands in for the Microsoft Advertising SDK (Microsoft.Advertising.WinRT.UI): an ad control
-// with no ad service behind it, so it serves no ad and never raises AdRefreshed.
+// with no ad service behind it. It serves a blank ad: once the page has hooked its handlers (the
+// host runs posted work after the XAML is loaded), it raises AdRefreshed once.
 using System;
+using System.Threading;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Markup;
@@ -9,6 +11,11 @@ namespace Microsoft.Advertising.WinRT.UI
 {
     public sealed class AdControl : Control
     {
+        public AdControl()
+        {
+            SynchronizationContext.Current?.Post(_ => AdRefreshed?.Invoke(this, new RoutedEventArgs()), null);
+        }
+
         public string ApplicationId { get; set; }
         public string AdUnitId { get; set; }
         public bool UseStaticAnchor { get; set; }

@@ -24,8 +24,8 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// Jobs 1-7: the program on its host: start, suspend, crash report, settings pane, share, live
-    /// tile and the snapped window.
+    /// The program on its host: start, suspend, crash report, settings pane, share, live tile and
+    /// the snapped window.
     /// </summary>
     public class AppTests
     {
@@ -36,7 +36,7 @@ namespace Rummi.Tests
             Console.SetIn(new StringReader(""));
             try
             {
-                T1.Output(() =>
+                AppSteps.Output(() =>
                 {
                     var host = new Thread(() => Application.Start(p => new App()));
                     host.Start();
@@ -48,16 +48,16 @@ namespace Rummi.Tests
             var app = (App)Application.Current;
             Assert.NotNull(app.ViewModel.Game);
             Assert.IsType<MenuPage>(((MasterPage)Window.Current.Content).ContentFrame.Content);
-            T1.Handler(SettingsPane.GetForCurrentView(), "CommandsRequested", app);
-            T1.Handler(DataTransferManager.GetForCurrentView(), "DataRequested", app);
-            T1.Handler(CoreWindow.GetForCurrentThread(), "Activated", app);
+            AppSteps.Handler(SettingsPane.GetForCurrentView(), "CommandsRequested", app);
+            AppSteps.Handler(DataTransferManager.GetForCurrentView(), "DataRequested", app);
+            AppSteps.Handler(CoreWindow.GetForCurrentThread(), "Activated", app);
         }
 
         [Fact]
         public async Task Suspending_SavesStatisticsAndTheGame()
         {
-            T1.SaveGame(null);
-            var vm = T1.Play("Hard");
+            AppSteps.SaveGame(null);
+            var vm = AppSteps.Play("Hard");
             Stats.Current.Value.Hard.YourScores.Total = 4242;
 
             var e = new SuspendingEventArgs();
@@ -70,15 +70,19 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public async Task UnhandledException_PostsCrashDumpsWithTheStartJson()
+        public async Task UnhandledException_PostsCrashDumpsWithTheStartJsonAndTheLog()
         {
-            var vm = T1.Play("Easy");
+            var vm = AppSteps.Play("Easy");
+            var cpu = vm.Game.Players[1];
+            TileSetup.Rack(cpu, "R1 B3 Y5 G7");
             vm.Game.HumanPlayer.Execute(); // the turn passes, so the game keeps its start JSON
+            var drawn = vm.Game.Pool[0];
+            cpu.Execute(); // nothing to place: the computer draws, which Game.Trace logs
             Exception ex;
             try { throw new InvalidOperationException("boom"); }
             catch (Exception caught) { ex = caught; }
 
-            var (port, requests) = T1.Receive(2, "");
+            var (port, requests) = AppSteps.Receive(2, "");
             var proxy = HttpClient.DefaultProxy;
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
             try
@@ -93,19 +97,20 @@ namespace Rummi.Tests
             var dumps = posts.Select(r => JsonConvert.DeserializeObject<CrashDump>(r.Substring(r.IndexOf("\r\n\r\n") + 4))).ToArray();
             Assert.All(dumps, d => Assert.Equal(("Rummi", "1.0.0.0"), (d.AppName, d.AppVersion)));
             Assert.All(dumps, d => Assert.Contains("Msg: boom", d.Tekst));
-            Assert.Contains(nameof(UnhandledException_PostsCrashDumpsWithTheStartJson), dumps[0].Tekst);
+            Assert.Contains(nameof(UnhandledException_PostsCrashDumpsWithTheStartJsonAndTheLog), dumps[0].Tekst);
             Assert.Contains("Name: \"Rummi\"", dumps[0].Tekst);
             Assert.Contains(JsonConvert.SerializeObject(vm.Game.JsonStartGame), dumps[0].Tekst);
+            Assert.Contains($"Take {cpu.Name} extra stone {drawn}", dumps[1].Tekst);
         }
 
         [Fact]
         public void SettingsPane_OffersFiveCommandsAndOpensTheFlyouts()
         {
-            var (app, _) = T1.Launch();
-            var commands = T1.SettingsCommands(app);
+            var (app, _) = AppSteps.Launch();
+            var commands = AppSteps.SettingsCommands(app);
             Assert.Equal(new[] { "Settings", "Rules", "Stats", "Privacy", "Support" }, commands.Select(c => (string)c.Id));
 
-            var output = T1.Output(() => { foreach (var c in commands.Take(3)) c.Invoked(c); });
+            var output = AppSteps.Output(() => { foreach (var c in commands.Take(3)) c.Invoked(c); });
 
             Assert.Equal(new[] { "Popup: RummiSettingsFlyoutControl", "Popup: RulesFlyoutControl", "Popup: StatsFlyoutControl" },
                 output.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
@@ -114,7 +119,7 @@ namespace Rummi.Tests
         [Fact]
         public void Share_TellsPlayingThenTheResult()
         {
-            var (app, _) = T1.Launch();
+            var (app, _) = AppSteps.Launch();
             var vm = app.ViewModel;
             vm.StartLevelCommand.Execute("Easy");
 
@@ -131,11 +136,11 @@ namespace Rummi.Tests
         [Fact]
         public void Deactivation_UpdatesTheTileWithTheLevelsScores()
         {
-            var (app, _) = T1.Launch();
+            var (app, _) = AppSteps.Launch();
             app.ViewModel.Game.Level = GameLevel.Medium;
             var scores = Stats.Current.Value.Medium.YourScores;
             (scores.Total, scores.GamesWon, scores.GamesLost) = (77, 5, 3);
-            var activated = T1.Handler(CoreWindow.GetForCurrentThread(), "Activated", app);
+            var activated = AppSteps.Handler(CoreWindow.GetForCurrentThread(), "Activated", app);
 
             activated.DynamicInvoke(CoreWindow.GetForCurrentThread(), new WindowActivatedEventArgs(CoreWindowActivationState.Deactivated));
             var xml = TileUpdater.LastTileXml;
@@ -154,7 +159,7 @@ namespace Rummi.Tests
         {
             var page = new MasterPage();
             page.Raise("SizeChanged", new SizeChangedEventArgs { NewSize = new Size(width, 768) });
-            Assert.Equal(snapped, T1.Field<UIElement>(page, "panelSnapped").Visibility);
+            Assert.Equal(snapped, AppSteps.Field<UIElement>(page, "panelSnapped").Visibility);
             Assert.Equal(content, page.ContentFrame.Visibility);
         }
     }

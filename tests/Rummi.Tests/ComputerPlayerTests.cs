@@ -10,7 +10,7 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// A computer's turn (job 20), through GamePage's own handlers, and the computers' play.
+    /// A computer's turn, through GamePage's own handlers, and the computers' play.
     /// </summary>
     public class ComputerPlayerTests
     {
@@ -21,19 +21,19 @@ namespace Rummi.Tests
         public void AComputerLaysItsInitialMeldThroughGamePageAndPassesTheTurn(string level)
         {
             Game.Delay = 10;
-            var vm = T2.StartLevel(level);
+            var vm = TileSetup.StartLevel(level);
             var game = vm.Game;
             var cpu = (ComputerPlayer)game.Players[1];
-            var meld = T2.Rack(cpu, "B12 Y12 G12 R1 B3 Y5 G7 R9 B11 Y13 G2 R4 B6 Y8").Take(3).ToArray();
+            var meld = TileSetup.Rack(cpu, "B12 Y12 G12 R1 B3 Y5 G7 R9 B11 Y13 G2 R4 B6 Y8").Take(3).ToArray();
             var frame = new Frame();
             frame.Navigate(typeof(GamePage));
             var page = (GamePage)frame.Content;
             foreach (var stone in game.Pool.Concat(game.Players.SelectMany(p => p.RackStones)))
-                T1.Call(page, "Stone_Loaded", T2.Element(stone), new RoutedEventArgs());
+                AppSteps.Call(page, "Stone_Loaded", TileSetup.Element(stone), new RoutedEventArgs());
 
             game.HumanPlayer.Execute();
 
-            T1.WaitFor(() => cpu.IsStarted && game.ActivePlayer is HumanPlayer);
+            AppSteps.WaitFor(() => cpu.IsStarted && game.ActivePlayer is HumanPlayer);
             var set = Assert.Single(game.Sets);
             Assert.Equal(meld.OrderBy(s => s.Color), set.Stones.OrderBy(s => s.Color));
             Assert.Same(set, meld[0].VisualSet.Set);
@@ -44,10 +44,10 @@ namespace Rummi.Tests
         [Fact]
         public void AComputerThatCanPlaceNothingDrawsTheFirstPoolTileAndPasses()
         {
-            var game = T2.NewGame(GameLevel.Medium);
+            var game = TileSetup.NewGame(GameLevel.Medium);
             game.HumanPlayer.Execute();
             var cpu = (ComputerPlayer)game.ActivePlayer;
-            T2.Rack(cpu, "R1 B3 Y5 G7");
+            TileSetup.Rack(cpu, "R1 B3 Y5 G7");
             var drawn = game.Pool[0];
 
             cpu.Execute();
@@ -64,7 +64,7 @@ namespace Rummi.Tests
         [InlineData(GameLevel.Hard)]
         public async Task ComputersAtEachLevelPlayADealtGameToItsEnd(GameLevel level)
         {
-            var game = T2.NewGame(level, 3);
+            var game = TileSetup.NewGame(level, 3);
             var play = Task.Run(() =>
             {
                 for (var i = 0; i < 20000 && !game.IsFinished; i++)

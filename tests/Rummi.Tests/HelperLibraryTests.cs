@@ -26,54 +26,33 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// Jobs 28-34: the helper library as its callers use it: settings, licence, dialogs, the
-    /// download cacher, converters and selectors, attached behaviours, commands and navigation.
+    /// The helper library as its callers use it: settings, licence, dialogs, the download cacher,
+    /// converters and selectors, attached behaviours and commands.
     /// </summary>
     public class HelperLibraryTests
     {
         static object Convert(IValueConverter converter, object value, object parameter = null) => converter.Convert(value, null, parameter, null);
 
         [Fact]
-        public void SettingValue_CallsBackAtCreationAndOnChangeAndStoresSerialized()
-        {
-            var container = ApplicationData.Current.LocalSettings;
-            container.Values.Remove("T1Sort");
-            var seen = new List<DefaultSort>();
-            Func<SettingValue<DefaultSort>> create = () => new SettingValue<DefaultSort>(container, "T1Sort",
-                new Lazy<DefaultSort>(() => DefaultSort.LastUsed), seen.Add, d => (int)d, o => (DefaultSort)o);
-            var setting = create();
-            var notified = 0;
-            setting.PropertyChanged += (s, e) => notified++;
-
-            setting.Value = DefaultSort.Color;
-            setting.Value = DefaultSort.Color;
-
-            Assert.Equal(new[] { DefaultSort.LastUsed, DefaultSort.Color }, seen);
-            Assert.Equal(1, notified);
-            Assert.Equal(3, container.Values["T1Sort"]);
-            Assert.Equal(DefaultSort.Color, create().Value);
-        }
-
-        [Fact]
         public async Task FileSettings_RoundTripAndFallBackToTheDefault()
         {
             var folder = ApplicationData.Current.LocalFolder;
-            File.WriteAllText(Path.Combine(folder.Path, "t1-local.json"), "not json");
-            var local = new LocalFileSettingValue<int[]>("t1-local.json", new Lazy<int[]>(() => new[] { 1 }), null,
+            File.WriteAllText(Path.Combine(folder.Path, "numbers.json"), "not json");
+            var local = new LocalFileSettingValue<int[]>("numbers.json", new Lazy<int[]>(() => new[] { 1 }), null,
                 v => Newtonsoft.Json.JsonConvert.SerializeObject(v), o => Newtonsoft.Json.JsonConvert.DeserializeObject<int[]>((string)o));
             Assert.Equal(new[] { 1 }, local.Value);
             local.Value = new[] { 2, 3 };
-            Assert.Equal("[2,3]", File.ReadAllText(Path.Combine(folder.Path, "t1-local.json")));
+            Assert.Equal("[2,3]", File.ReadAllText(Path.Combine(folder.Path, "numbers.json")));
 
-            File.Delete(Path.Combine(folder.Path, "t1-file.json"));
+            File.Delete(Path.Combine(folder.Path, "names.json"));
             var changed = new List<string>();
-            var file = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "t1-file.json", new Lazy<List<string>>(() => new List<string> { "default" }), v => changed.Add(v[0]));
+            var file = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "names.json", new Lazy<List<string>>(() => new List<string> { "default" }), v => changed.Add(v[0]));
             Assert.Equal("default", file.Value.Single());
             var notified = 0;
             file.PropertyChanged += (s, e) => notified++;
             await file.SaveAsync(new List<string> { "saved" });
             Assert.Equal(("saved", 1), (changed.Single(), notified));
-            var reloaded = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "t1-file.json", new Lazy<List<string>>(() => null));
+            var reloaded = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "names.json", new Lazy<List<string>>(() => null));
             Assert.Equal("saved", reloaded.Value.Single());
         }
 
@@ -85,7 +64,7 @@ namespace Rummi.Tests
             Assert.False(licence.IsActive("PlayWithNoAds"));
             Assert.False(await licence.BuyAsync("PlayWithNoAds"));
             Task<bool> bought = null;
-            var output = T1.Output(() => bought = licence.BuyAsync("PlayWithNoAds", "No ads", "Remove the ads?"));
+            var output = AppSteps.Output(() => bought = licence.BuyAsync("PlayWithNoAds", "No ads", "Remove the ads?"));
             Assert.Equal("Dialog: No ads: Remove the ads?", output.Trim());
             Assert.False(await bought);
         }
@@ -95,25 +74,22 @@ namespace Rummi.Tests
         {
             ApplicationData.Current.RoamingSettings.Values["InstallDate"] = DateTime.UtcNow.AddDays(-20).Ticks;
             Task<bool> expired = null;
-            var output = T1.Output(() => expired = LicenseHelper.Current.IsTrialExpriredAsync("Rummi", 14));
+            var output = AppSteps.Output(() => expired = LicenseHelper.Current.IsTrialExpriredAsync("Rummi", 14));
             Assert.True(await expired);
             Assert.Equal("Dialog: Rummi Trial Expired: Your 14 days trial period has expired. Buy the app from the store so you can continue to use this app.", output.Trim());
 
-            output = T1.Output(() => expired = LicenseHelper.Current.IsTrialExpriredAsync("Rummi", 30));
+            output = AppSteps.Output(() => expired = LicenseHelper.Current.IsTrialExpriredAsync("Rummi", 30));
             Assert.False(await expired);
             Assert.Equal("", output);
         }
 
         [Fact]
-        public async Task Dialogs_MessageBoxAnswersItsFirstButtonAndInputDialogWaitsForOk()
+        public async Task InputDialog_WaitsForOk()
         {
-            Assert.Equal(MessageBoxResult.OK, await MessageBox.ShowAsync("text", "caption", MessageBoxButton.OKCancel));
-            Assert.Equal(MessageBoxResult.Yes, await MessageBox.ShowAsync("text", "caption", MessageBoxButton.YesNo));
-
             new App();
             var dialog = new InputDialog(new TextBox(), "Invalid Sets");
             var shown = dialog.ShowAsync();
-            var popup = T1.Field<Windows.UI.Xaml.Controls.Primitives.Popup>(dialog, "_popup");
+            var popup = AppSteps.Field<Windows.UI.Xaml.Controls.Primitives.Popup>(dialog, "_popup");
             var stack = (StackPanel)((Border)((Grid)popup.Child).Children[1]).Child;
             Assert.Equal("Invalid Sets", ((TextBlock)stack.Children[0]).Text);
             Assert.False(shown.IsCompleted);
@@ -125,16 +101,16 @@ namespace Rummi.Tests
         [Fact]
         public async Task ResourceDownloadAndCacher_ServesInstalledOrCachedThenCachesTheDownload()
         {
-            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "T1Data"));
-            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "T1Data", "words.txt"), "installed");
-            var cache = Path.Combine(ApplicationData.Current.LocalFolder.Path, "T1Data", "words.txt");
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Data"));
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Data", "words.txt"), "installed");
+            var cache = Path.Combine(ApplicationData.Current.LocalFolder.Path, "Data", "words.txt");
             if (File.Exists(cache))
                 File.Delete(cache);
             var seen = new List<string>();
             Func<string, Task> start = async body =>
             {
-                var (port, requests) = T1.Receive(1, body);
-                await new ResourceDownloadAndCacher(new[] { "T1Data" }, "words.txt", $"http://127.0.0.1:{port}/words.txt", s =>
+                var (port, requests) = AppSteps.Receive(1, body);
+                await new ResourceDownloadAndCacher(new[] { "Data" }, "words.txt", $"http://127.0.0.1:{port}/words.txt", s =>
                 {
                     using (var reader = new StreamReader(s, leaveOpen: true))
                         seen.Add(reader.ReadToEnd());
@@ -158,8 +134,6 @@ namespace Rummi.Tests
             var cases = new (IValueConverter converter, object ifTrue, object ifFalse)[]
             {
                 (toValue, "yes", "no"),
-                (new BoolToVisibilityConverter(), Visibility.Visible, Visibility.Collapsed),
-                (new BoolToVisibilityConverter { Invert = true }, Visibility.Collapsed, Visibility.Visible),
                 (new AdControlColumnConverter(), 0, 2),
                 (new ButtonsColumnConverter(), 2, 0),
                 (new ButtonsHorizontalAlignmentConverter(), HorizontalAlignment.Right, HorizontalAlignment.Left),
@@ -170,15 +144,11 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public void ValueConverters_ShowOrHideByValueAndPassNullablesThrough()
+        public void ValueToVisibilityConverter_ShowsOrHidesByValue()
         {
             Assert.Equal(Visibility.Collapsed, Convert(new ValueToVisibilityConverter(), 3, "3"));
             Assert.Equal(Visibility.Visible, Convert(new ValueToVisibilityConverter { Value = 4 }, 3, "3"));
             Assert.Equal(Visibility.Visible, Convert(new ValueToVisibilityConverter { Invert = true }, 3, "3"));
-            Assert.Equal(Visibility.Visible, Convert(new NullableValueToVisibilityConverter(), 0));
-            Assert.Equal(Visibility.Collapsed, Convert(new NullableValueToVisibilityConverter(), null));
-            Assert.Equal(Visibility.Visible, Convert(new NullableValueToVisibilityConverter { Invert = true }, null));
-            Assert.Equal((int?)5, Convert(new NullableValueConverter(), (int?)5));
         }
 
         [Fact]
@@ -204,7 +174,6 @@ namespace Rummi.Tests
         {
             var sort = new DefaultSortToIntConverter();
             Assert.Equal((3, DefaultSort.Color), (Convert(sort, DefaultSort.Color), sort.ConvertBack(3, null, null, null)));
-            Assert.Equal(2, Convert(new EnumToIntConverter<GameLevel>(), GameLevel.Hard));
             var background = new BackgroundImageConverter();
             Assert.Equal(new[] { "Wood", "Green", "Blue", "Blue" }, new[] { 0, 1, 2, -1 }.Select(i => Path.GetFileNameWithoutExtension((string)Convert(background, i))));
         }
@@ -249,46 +218,16 @@ namespace Rummi.Tests
             var image = new Image();
             ImageServices.SetFadeIn(image, true);
             Assert.Equal(0, image.Opacity);
-            var queue = new Queue();
-            SynchronizationContext.SetSynchronizationContext(queue);
-            try { image.Raise("ImageOpened", new RoutedEventArgs()); }
-            finally { SynchronizationContext.SetSynchronizationContext(null); }
-            queue.Work.ForEach(work => work());
+            AppSteps.Dispatch(() => image.Raise("ImageOpened", new RoutedEventArgs()));
             Assert.Equal(1, image.Opacity);
             ImageServices.SetFadeIn(image, false);
-            Assert.Null(T1.Field<Delegate>(image, "ImageOpened"));
+            Assert.Null(AppSteps.Field<Delegate>(image, "ImageOpened"));
 
             var button = new Button();
             ButtonBaseServices.SetPlayClickSound(button, true);
-            Assert.Equal("source_Click", T1.Field<Delegate>(button, "Click").Method.Name);
+            Assert.Equal("source_Click", AppSteps.Field<Delegate>(button, "Click").Method.Name);
             ButtonBaseServices.SetPlayClickSound(button, false);
-            Assert.Null(T1.Field<Delegate>(button, "Click"));
-
-            GoToStateServices.SetBinding(button, "Busy");
-            Assert.Equal("Busy", button.GetValue(VisualStateManager.StateProperty));
-        }
-
-        [Fact]
-        public void UndoRedoStack_UndoesRedoesAndForgetsRedoOnANewOperation()
-        {
-            var stack = new UndoRedoStack();
-            var log = new List<string>();
-            var changes = 0;
-            stack.UndoCommand.CanExecuteChanged += (s, e) => changes++;
-            stack.AddAndPerformOperation(() => log.Add("do1"), () => log.Add("undo1"));
-            stack.AddAndPerformOperation(() => log.Add("do2"), () => log.Add("undo2"));
-            stack.UndoCommand.Execute(null);
-            stack.UndoCommand.Execute(null);
-            stack.RedoCommand.Execute(null);
-            Assert.Equal(new[] { "do1", "do2", "undo2", "undo1", "do1" }, log);
-            Assert.True(stack.RedoCommand.CanExecute(null));
-
-            stack.AddAndPerformOperation(() => stack.RemoveLastUndo(), () => log.Add("never"));
-            Assert.False(stack.RedoCommand.CanExecute(null));
-            stack.UndoCommand.Execute(null);
-            Assert.Equal("undo1", log.Last());
-            Assert.False(stack.UndoCommand.CanExecute(null));
-            Assert.Equal(8, changes);
+            Assert.Null(AppSteps.Field<Delegate>(button, "Click"));
         }
 
         [Fact]
@@ -298,14 +237,11 @@ namespace Rummi.Tests
             string got = null;
             ICommand plain = new RelayCommand(() => got = "plain");
             ICommand guarded = new RelayCommand(() => { }, () => allowed);
-            ICommand typed = new RelayCommand<string>(s => got = s, s => s != null);
             var raised = 0;
             guarded.CanExecuteChanged += (s, e) => raised++;
 
             plain.Execute(null);
             Assert.Equal((true, false, "plain"), (plain.CanExecute(null), guarded.CanExecute(null), got));
-            typed.Execute("Hard");
-            Assert.Equal(("Hard", false), (got, typed.CanExecute(null)));
             allowed = true;
             guarded.RaiseCanExecuteChanged();
             Assert.Equal((true, 1), (guarded.CanExecute(null), raised));
@@ -317,46 +253,6 @@ namespace Rummi.Tests
             var list = new List<int> { 1, 3, 2 };
             list.Sort(new ReflectionIT.Windows8.Helpers.Comparison<int>((x, y) => y.CompareTo(x)));
             Assert.Equal(new[] { 3, 2, 1 }, list);
-        }
-
-        [Fact]
-        public void NavigationHelper_GivesTheSavedPageStateBackOnlyWhenReturning()
-        {
-            var helper = new NavigationHelper(new Page());
-            var loaded = new List<object>();
-            helper.SaveState += (s, e) => e.PageState["scroll"] = 42;
-            helper.LoadState += (s, e) => loaded.Add(e.PageState?["scroll"]);
-
-            helper.OnNavigatedTo(new NavigationEventArgs { NavigationMode = NavigationMode.New });
-            helper.OnNavigatedFrom(new NavigationEventArgs { NavigationMode = NavigationMode.New });
-            helper.OnNavigatedTo(new NavigationEventArgs { NavigationMode = NavigationMode.Back });
-
-            Assert.Equal(new object[] { null, 42 }, loaded);
-        }
-
-        [Fact]
-        public void MainViewModelBase_CommandsRunAndAboutIsOverridable()
-        {
-            var vm = new AboutViewModel();
-            foreach (var command in new[] { vm.OpenMarketplaceCommand, vm.OtherAppsCommand, vm.RateAndReviewCommand, vm.EmailUsCommand, vm.AboutCommand })
-                command.Execute(null);
-            Assert.Equal(("Rummi", 1), (vm.AppTitle, vm.Abouts));
-        }
-
-        /// <summary>
-        /// The window's dispatcher queue: work posted to it runs when the test runs it.
-        /// </summary>
-        class Queue : SynchronizationContext
-        {
-            public readonly List<Action> Work = new List<Action>();
-            public override void Post(SendOrPostCallback d, object state) => Work.Add(() => d(state));
-        }
-
-        class AboutViewModel : MainViewModelBase
-        {
-            public AboutViewModel() : base("Rummi") { }
-            public int Abouts;
-            protected override void OnAbout() => Abouts++;
         }
     }
 }

@@ -12,8 +12,8 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// The human's turn (jobs 12-19) and the game's end (job 21), on the view model's game and
-    /// through GamePage's handlers where the stand-in lets them run.
+    /// The human's turn and the game's end, on the view model's game and through GamePage's
+    /// handlers where the stand-in lets them run.
     /// </summary>
     public class HumanTurnTests
     {
@@ -31,15 +31,15 @@ namespace Rummi.Tests
         [Fact]
         public void DraggingARackTileMovesItByWholeTilesWithinTheRack()
         {
-            var human = T2.StartLevel("Easy").Game.HumanPlayer;
-            var s = T2.Rack(human, "R1 R2 R3 R4");
+            var human = TileSetup.StartLevel("Easy").Game.HumanPlayer;
+            var s = TileSetup.Rack(human, "R1 R2 R3 R4");
             var page = new GamePage();
             void Drag(Stone stone, double dx)
             {
-                var fe = T2.Element(stone);
-                T1.Call(page, "Stone_PointerPressed", fe, T2.At(100, 100));
+                var fe = TileSetup.Element(stone);
+                AppSteps.Call(page, "Stone_PointerPressed", fe, TileSetup.At(100, 100));
                 ((CompositeTransform)fe.RenderTransform).TranslateX = dx;
-                T1.Call(page, "Stone_PointerReleased", fe, T2.At(100 + dx, 100));
+                AppSteps.Call(page, "Stone_PointerReleased", fe, TileSetup.At(100 + dx, 100));
             }
 
             Drag(s[0], 110);
@@ -53,14 +53,14 @@ namespace Rummi.Tests
         [Fact]
         public void DroppingTilesOnTheBoardMakesASetAndExtendsItAtBothEnds()
         {
-            var human = T2.StartLevel("Easy").Game.HumanPlayer;
-            var s = T2.Rack(human, "R5 R6 R4 B9");
+            var human = TileSetup.StartLevel("Easy").Game.HumanPlayer;
+            var s = TileSetup.Rack(human, "R5 R6 R4 B9");
 
-            T2.Drop(human, s[0], 300, 190);
+            TileSetup.Drop(human, s[0], 300, 190);
             var set = Assert.Single(human.Game.VisualSets);
             Assert.Equal((5, 2), (set.Column, set.Row));
-            T2.Drop(human, s[1], 360, 190);
-            T2.Drop(human, s[2], 240, 190);
+            TileSetup.Drop(human, s[1], 360, 190);
+            TileSetup.Drop(human, s[2], 240, 190);
 
             Assert.Same(set, Assert.Single(human.Game.VisualSets));
             Assert.Equal("R4 R5 R6", set.Stones.Names());
@@ -74,19 +74,19 @@ namespace Rummi.Tests
         [Fact]
         public void DraggingABoardJokerBackToTheRackPutsItAtTheDropSlotWithoutValue()
         {
-            var human = T2.StartLevel("Easy").Game.HumanPlayer;
-            var s = T2.Rack(human, "R5 R7 J B1");
-            T2.Drop(human, s[0], 300, 190);
-            T2.Drop(human, s[1], 360, 190);
-            T2.Drop(human, s[2], 330, 190);
+            var human = TileSetup.StartLevel("Easy").Game.HumanPlayer;
+            var s = TileSetup.Rack(human, "R5 R7 J B1");
+            TileSetup.Drop(human, s[0], 300, 190);
+            TileSetup.Drop(human, s[1], 360, 190);
+            TileSetup.Drop(human, s[2], 330, 190);
             var set = s[0].VisualSet;
             Assert.Equal("R5 J R7", set.Stones.Names());
             Assert.Equal(6, s[2].Value);
 
-            var fe = T2.Element(s[2]);
+            var fe = TileSetup.Element(s[2]);
             var page = new GamePage();
-            T1.Call(page, "Stone_PointerPressed", fe, T2.At(65, 20));
-            T1.Call(page, "Stone_PointerReleased", fe, T2.At(65, 20));
+            AppSteps.Call(page, "Stone_PointerPressed", fe, TileSetup.At(65, 20));
+            AppSteps.Call(page, "Stone_PointerReleased", fe, TileSetup.At(65, 20));
 
             Assert.Equal("B1 J", human.RackStones.Names());
             Assert.Null(s[2].VisualSet);
@@ -95,14 +95,14 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public void DraggingARunOntoAnAdjacentRunOfItsColourMergesThemOnTheFifthRow()
+        public void DraggingARunOntoAnAdjacentRunOfItsColourMergesThemOnTheFifthRowAndUndoSplitsThem()
         {
-            var human = T2.StartLevel("Easy").Game.HumanPlayer;
-            var s = T2.Rack(human, "R5 R6 R7 R3 R4 B1");
+            var human = TileSetup.StartLevel("Easy").Game.HumanPlayer;
+            var s = TileSetup.Rack(human, "R5 R6 R7 R3 R4 B1");
             for (var i = 0; i < 3; i++)
-                T2.Drop(human, s[i], 300 + 60 * i, 380);
-            T2.Drop(human, s[3], 720, 95);
-            T2.Drop(human, s[4], 780, 95);
+                TileSetup.Drop(human, s[i], 300 + 60 * i, 380);
+            TileSetup.Drop(human, s[3], 720, 95);
+            TileSetup.Drop(human, s[4], 780, 95);
             var (target, dragged) = (s[0].VisualSet, s[3].VisualSet);
             Assert.Equal(4, target.Row);
 
@@ -114,15 +114,22 @@ namespace Rummi.Tests
             Assert.Same(target, Assert.Single(human.Game.VisualSets));
             Assert.Equal("R3 R4 R5 R6 R7", target.Stones.Names());
             Assert.Equal((3, 4), (target.Column, target.Row));
+
+            human.UndoRedoStack.UndoCommand.Execute(null);
+            Assert.Equal(new[] { "R5 R6 R7", "R3 R4" }, human.Game.VisualSets.Select(vs => vs.Stones.Names()));
+            Assert.Same(dragged, s[3].VisualSet);
+            Assert.Same(target, s[0].VisualSet);
+            human.UndoRedoStack.RedoCommand.Execute(null);
+            Assert.Equal("R3 R4 R5 R6 R7", Assert.Single(human.Game.VisualSets).Stones.Names());
         }
 
         [Fact]
         public void CtrlZAndCtrlYUndoAndRedoADrop()
         {
-            var human = T2.StartLevel("Easy").Game.HumanPlayer;
-            var s = T2.Rack(human, "R5 B1");
+            var human = TileSetup.StartLevel("Easy").Game.HumanPlayer;
+            var s = TileSetup.Rack(human, "R5 B1");
             var page = new GamePage();
-            T2.Drop(human, s[0], 300, 190);
+            TileSetup.Drop(human, s[0], 300, 190);
 
             Key(page, VirtualKey.Z);
             Assert.Single(human.Game.VisualSets);
@@ -135,39 +142,43 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public void CancelPutsUncommittedTilesBackAndRestoresTheTable()
+        public void TheCancelButtonPutsUncommittedTilesBackAndRestoresTheTable()
         {
-            var game = T2.StartLevel("Easy").Game;
+            var vm = TileSetup.StartLevel("Easy");
+            var game = vm.Game;
             var human = game.HumanPlayer;
             human.IsStarted = true;
-            var run = T2.Table(game, "R3 R4 R5 R6", 2, 1);
-            var s = T2.Rack(human, "R7 B1");
-            T2.Drop(human, s[0], 360, 95);
-            T2.Drop(human, run.Stones[0], 600, 570);
-            Assert.Equal(2, game.VisualSets.Count);
-            Assert.True(human.CancelCommand.CanExecute(null));
+            var run = TileSetup.Table(game, "R3 R4 R5 R6", 2, 1);
+            var s = TileSetup.Rack(human, "R7 J B1");
+            TileSetup.Drop(human, s[0], 360, 95);
+            TileSetup.Drop(human, s[1], 420, 95);
+            TileSetup.Drop(human, run.Stones[0], 600, 570);
+            Assert.Equal((2, 8), (game.VisualSets.Count, s[1].Value));
+            var cancel = AppSteps.BoundCommand(vm, "CancelButton");
+            Assert.True(cancel.CanExecute(null));
 
-            human.CancelCommand.Execute(null);
+            cancel.Execute(null);
 
             Assert.Same(run, Assert.Single(game.VisualSets));
             Assert.Equal("R3 R4 R5 R6", run.Stones.Names());
-            Assert.Equal("B1 R7", human.RackStones.Names());
-            Assert.False(human.CancelCommand.CanExecute(null));
+            Assert.Equal("B1 R7 J", human.RackStones.Names());
+            Assert.Equal(0, s[1].Value);
+            Assert.False(cancel.CanExecute(null));
         }
 
         [Fact]
         public void PlayWithAnInvalidSetShowsTheInvalidSetsDialogAndKeepsTheTurn()
         {
-            var game = T2.StartLevel("Easy").Game;
+            var game = TileSetup.StartLevel("Easy").Game;
             var human = game.HumanPlayer;
-            var s = T2.Rack(human, "R5 R6 B1");
-            T2.Drop(human, s[0], 300, 190);
-            T2.Drop(human, s[1], 360, 190);
+            var s = TileSetup.Rack(human, "R5 R6 B1");
+            TileSetup.Drop(human, s[0], 300, 190);
+            TileSetup.Drop(human, s[1], 360, 190);
             var page = new GamePage();
 
-            T1.Output(() => Key(page, VirtualKey.P), o => o.Contains("Popup:"));
+            AppSteps.Output(() => Key(page, VirtualKey.P), o => o.Contains("Popup:"));
 
-            T1.WaitFor(() => !human.IsExecuting);
+            AppSteps.WaitFor(() => !human.IsExecuting);
             Assert.Same(human, game.ActivePlayer);
             Assert.Null(s[0].Set);
         }
@@ -178,25 +189,25 @@ namespace Rummi.Tests
         [InlineData("Hard", 36)]
         public void PlayBelowTheLevelsStartValueGivesTheInitialMeldMessageThenCommitsAndPasses(string level, int startValue)
         {
-            var game = T2.StartLevel(level).Game;
+            var game = TileSetup.StartLevel(level).Game;
             var human = game.HumanPlayer;
             var v = startValue / 3 - 1;
-            var s = T2.Rack(human, $"B{v} Y{v} G{v} R{v} B1");
+            var s = TileSetup.Rack(human, $"B{v} Y{v} G{v} R{v} B1");
             for (var i = 0; i < 3; i++)
-                T2.Drop(human, s[i], 300 + 60 * i, 190);
+                TileSetup.Drop(human, s[i], 300 + 60 * i, 190);
             var page = new GamePage();
 
-            var output = T1.Output(() => Key(page, VirtualKey.P), o => o.Contains("Dialog:"));
+            var output = AppSteps.Output(() => Key(page, VirtualKey.P), o => o.Contains("Dialog:"));
             Assert.Contains($"Initial meld: In order to place tiles on the table, you must make an initial play of at least {startValue} points", output);
-            T1.WaitFor(() => !human.IsExecuting);
+            AppSteps.WaitFor(() => !human.IsExecuting);
             Assert.Same(human, game.ActivePlayer);
             Assert.False(human.IsStarted);
 
-            T2.Drop(human, s[3], 480, 190);
+            TileSetup.Drop(human, s[3], 480, 190);
             var pool = game.Pool.Count;
             Key(page, VirtualKey.P);
 
-            T1.WaitFor(() => game.ActivePlayer is ComputerPlayer);
+            AppSteps.WaitFor(() => game.ActivePlayer is ComputerPlayer);
             Assert.True(human.IsStarted);
             Assert.All(s.Take(4), t => Assert.Same(s[0].VisualSet.Set, t.Set));
             Assert.Equal("B1", human.RackStones.Names());
@@ -206,7 +217,7 @@ namespace Rummi.Tests
         [Fact]
         public void PlayWithNothingPlacedDrawsTheFirstPoolTileAndPasses()
         {
-            var vm = T2.StartLevel("Easy");
+            var vm = TileSetup.StartLevel("Easy");
             var game = vm.Game;
             var human = game.HumanPlayer;
             var drawn = game.Pool[0];
@@ -214,7 +225,7 @@ namespace Rummi.Tests
 
             human.ExecuteCommand.Execute(null);
 
-            T1.WaitFor(() => game.ActivePlayer is ComputerPlayer);
+            AppSteps.WaitFor(() => game.ActivePlayer is ComputerPlayer);
             Assert.Equal(15, human.RackStones.Count);
             Assert.Contains(drawn, human.RackStones);
             Assert.DoesNotContain(drawn, game.Pool);
@@ -223,9 +234,9 @@ namespace Rummi.Tests
         [Fact]
         public void VAndCSortTheRackAndTheLastSortIsUsedForTheNextDeal()
         {
-            var vm = T2.StartLevel("Easy");
+            var vm = TileSetup.StartLevel("Easy");
             var human = vm.Game.HumanPlayer;
-            T2.Rack(human, "R2 B3 Y1 B1");
+            TileSetup.Rack(human, "R2 B3 Y1 B1");
             var page = new GamePage();
 
             Key(page, VirtualKey.V);
@@ -243,15 +254,15 @@ namespace Rummi.Tests
         [Fact]
         public void EmptyingTheRackEndsTheGameWithTheOthersPenaltiesAndSavesTheStats()
         {
-            var game = T2.StartLevel("Easy").Game;
+            var game = TileSetup.StartLevel("Easy").Game;
             var stats = Stats.Current.Value.Easy;
             stats.OnReset();
             var human = game.HumanPlayer;
-            var s = T2.Rack(human, "R10 R11 R12");
-            T2.Rack(game.Players[1], "B5 Y9 J");
+            var s = TileSetup.Rack(human, "R10 R11 R12");
+            TileSetup.Rack(game.Players[1], "B5 Y9 J");
 
             for (var i = 0; i < 3; i++)
-                T2.Drop(human, s[i], 300 + 60 * i, 190);
+                TileSetup.Drop(human, s[i], 300 + 60 * i, 190);
 
             Assert.True(game.IsFinished);
             Assert.Equal("Won", game.WonLooseText);

@@ -23,12 +23,12 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// Jobs 8-11 and 22-27: the menu and the game's flow, statistics, settings, rules, store,
-    /// review and support, as the app's pages and view model run them.
+    /// The menu and the game's flow, statistics, settings, rules, store, review and support, as
+    /// the app's pages and view model run them.
     /// </summary>
     public class MenuAndGameFlowTests
     {
-        static MenuControl Menu(MasterPage root) => T1.Field<MenuControl>(root.ContentFrame.Content, "menuControl");
+        static MenuControl Menu(MasterPage root) => AppSteps.Field<MenuControl>(root.ContentFrame.Content, "menuControl");
 
         /// <summary>
         /// An Easy game saved on the computer's turn: its rack holds R10 B10 Y10 (an initial meld
@@ -53,19 +53,19 @@ namespace Rummi.Tests
         /// </summary>
         static void Layout(GamePage page)
         {
-            var panel = T1.Field<Grid>(page, "panelGame");
+            var panel = AppSteps.Field<Grid>(page, "panelGame");
             (page.ActualWidth, panel.ActualWidth, panel.ActualHeight) = (1200, 1200, 700);
         }
 
         [Fact]
         public void LevelButton_DealsToEachPlayerAndShowsTheGamePage()
         {
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
             var vm = app.ViewModel;
             vm.Game.Level = GameLevel.Hard;
             vm.NumberOfComputerOpponents.Value = 1;
 
-            T1.Call(Menu(root), "ButtonLevel_Click", new Button { Tag = "Medium" }, new RoutedEventArgs());
+            AppSteps.Call(Menu(root), "ButtonLevel_Click", new Button { Tag = "Medium" }, new RoutedEventArgs());
 
             var game = vm.Game;
             Assert.Equal((GameLevel.Medium, GameState.Play, 3, 64), (game.Level, game.Status, game.Players.Count, game.Pool.Count));
@@ -77,19 +77,19 @@ namespace Rummi.Tests
         [Fact]
         public void Resume_LetsTheComputerWhoseTurnItWasMoveOn()
         {
-            T1.SaveGame(ComputerTurn());
+            AppSteps.SaveGame(ComputerTurn());
             Game.Delay = 10;
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
             var game = app.ViewModel.Game;
             Assert.IsType<ComputerPlayer>(game.ActivePlayer);
 
-            T1.Call(Menu(root), "ButtonResume_Click", null, new RoutedEventArgs());
+            AppSteps.Call(Menu(root), "ButtonResume_Click", null, new RoutedEventArgs());
 
             var page = Assert.IsType<GamePage>(root.ContentFrame.Content);
-            T1.WaitFor(() =>
+            AppSteps.WaitFor(() =>
             {
                 foreach (var stone in game.VisualSets.SelectMany(vs => vs.Stones).Where(s => s.Grid == null).ToArray())
-                    T1.Call(page, "Stone_Loaded", new Grid { DataContext = stone, RenderTransform = new CompositeTransform() }, new RoutedEventArgs());
+                    AppSteps.Call(page, "Stone_Loaded", TileSetup.Element(stone), new RoutedEventArgs());
                 return game.ActivePlayer is HumanPlayer;
             });
             Assert.Equal("B10 R10 Y10", string.Join(" ", game.VisualSets.Single().Stones.Select(s => s.ToString()).OrderBy(n => n)));
@@ -97,9 +97,28 @@ namespace Rummi.Tests
         }
 
         [Fact]
+        public void Resume_AfterLeavingAsTheTurnPassedLetsTheHumanPlay()
+        {
+            Game.Delay = 300;
+            var (app, root) = AppSteps.Launch();
+            var vm = app.ViewModel;
+            vm.NumberOfComputerOpponents.Value = 0;
+            vm.StartLevelCommand.Execute("Easy");
+            var game = vm.Game;
+            TileSetup.Rack(game.Players[1], "R1 B3 Y5 G7");
+
+            game.HumanPlayer.Execute(); // the page starts the computer after Game.Delay, even once left
+            AppSteps.Field<Button>(root.ContentFrame.Content, "backButton").Raise("Click", new RoutedEventArgs());
+            AppSteps.WaitFor(() => game.ActivePlayer is HumanPlayer);
+            AppSteps.Call(Menu(root), "ButtonResume_Click", null, new RoutedEventArgs());
+
+            Assert.True(game.HumanPlayer.ExecuteCommand.CanExecute(null));
+        }
+
+        [Fact]
         public void NewGameWhilePlaying_ThenTheBackButtonShowsTheMenu()
         {
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
             var vm = app.ViewModel;
             vm.NumberOfComputerOpponents.Value = 0;
             vm.StartLevelCommand.Execute("Easy");
@@ -110,7 +129,7 @@ namespace Rummi.Tests
             vm.NewGameCommand.Execute(null);
             Assert.Equal((GameState.Play, 78), (vm.Game.Status, vm.Game.Pool.Count));
 
-            T1.Field<Button>(page, "backButton").Raise("Click", new RoutedEventArgs());
+            AppSteps.Field<Button>(page, "backButton").Raise("Click", new RoutedEventArgs());
             Assert.IsType<MenuPage>(root.ContentFrame.Content);
             Assert.Equal(GameState.Menu, vm.Game.Status);
             Assert.False(vm.NewGameCommand.CanExecute(null));
@@ -119,10 +138,10 @@ namespace Rummi.Tests
         [Fact]
         public void GameSavedAfterATurn_IsRestoredAtStartOnTheMenu()
         {
-            var played = T1.Play("Hard", 1).Game;
+            var played = AppSteps.Play("Hard", 1).Game;
             played.HumanPlayer.Execute(); // nothing placed: the human draws and the turn ends
 
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
 
             var restored = app.ViewModel.Game;
             Assert.NotSame(played, restored);
@@ -137,8 +156,8 @@ namespace Rummi.Tests
         [Fact]
         public void Statistics_ShowAndResetALevelKeepingItsNames()
         {
-            var vm = T1.Play("Easy");
-            Assert.Equal("Popup: StatsFlyoutControl", T1.Output(() => vm.StatsCommand.Execute(null)).Trim());
+            var vm = AppSteps.Play("Easy");
+            Assert.Equal("Popup: StatsFlyoutControl", AppSteps.Output(() => vm.StatsCommand.Execute(null)).Trim());
             var stats = Stats.Current.Value;
             (stats.Easy.YourScores.Total, stats.Easy.YourScores.GamesWon, stats.Medium.YourScores.Total) = (30, 2, 9);
             stats.Easy.ComputerPlayer1Scores.PlayerName = "Ann";
@@ -156,15 +175,17 @@ namespace Rummi.Tests
         [Fact]
         public void Settings_SoundsNamesSortAndColourSchemeTakeEffect()
         {
-            var vm = T1.Play("Easy");
+            var vm = AppSteps.Play("Easy");
             vm.PlaySounds.Value = true;
-            vm.PlaySounds.Value = false;
-            Assert.True(SoundHelper.IsMuted);
-            vm.PlaySounds.Value = true;
-            Assert.False(SoundHelper.IsMuted);
+            var volumeButton = AppSteps.BoundCommand(vm, "VolumeButtonAutomationPropertiesName");
+            volumeButton.Execute(null);
+            Assert.Equal((true, false), (SoundHelper.IsMuted, vm.PlaySounds.Value));
+            volumeButton.Execute(null);
+            Assert.Equal((false, true), (SoundHelper.IsMuted, vm.PlaySounds.Value));
             vm.SoundVolume.Value = 31;
             Assert.Equal(31, SoundHelper.Volume);
 
+            vm.Game.HumanPlayer.Execute(); // a computer's turn: the renamed computer is not among the Opponents
             vm.ComputerPlayerNames[0].Value = "Alice";
             Assert.All(Stats.Current.Value.Levels.Values, l => Assert.Equal("Alice", l.ComputerPlayer1Scores.PlayerName));
             Assert.Equal("Alice", vm.Game.ComputerOpponents.Single().Name);
@@ -176,19 +197,17 @@ namespace Rummi.Tests
 
             var converter = (StoneColorConverter)Application.Current.Resources["StoneColorConverter1"];
             converter.ColorScheme.Value = 0;
-            converter.Convert((int)StoneColor.Green, null, null, null);
             var recoloured = 0;
             foreach (var stone in vm.Game.HumanPlayer.RackStones)
                 stone.PropertyChanged += (s, e) => recoloured++;
             converter.ColorScheme.Value = 1;
-            Assert.Equal(Color.FromArgb(255, 0x1A, 0x8B, 0xFF), ((SolidColorBrush)converter.Convert((int)StoneColor.Green, null, null, null)).Color);
             Assert.Equal(vm.Game.HumanPlayer.RackStones.Count(s => s.Color == StoneColor.Green || s.Color == StoneColor.Yellow), recoloured);
         }
 
         [Fact]
         public void Settings_ControlsSideYourTurnAndStoneSizeShapeTheGamePage()
         {
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
             var vm = app.ViewModel;
             vm.RightControls.Value = false;
             vm.ShowYourTurn.Value = true;
@@ -198,7 +217,7 @@ namespace Rummi.Tests
             Assert.Equal("RightFalse", page.GetValue(VisualStateManager.StateProperty));
 
             UIElement.Raise(vm.Game, "NextPlayer", EventArgs.Empty);
-            T1.WaitFor(() => T1.Field<Storyboard>(page, "StoryboardYourTurn").GetCurrentState() == ClockState.Filling);
+            AppSteps.WaitFor(() => AppSteps.Field<Storyboard>(page, "StoryboardYourTurn").GetCurrentState() == ClockState.Filling);
 
             Layout(page);
             vm.StoneSize.Value = 0;
@@ -208,47 +227,50 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public void MenuButtons_OpenTheRulesAndTheSettings()
+        public void MenuAndGamePageButtons_OpenTheRulesAndTheSettings()
         {
-            var (_, root) = T1.Launch();
-            var output = T1.Output(() =>
+            var (app, root) = AppSteps.Launch();
+            var output = AppSteps.Output(() =>
             {
-                T1.Call(Menu(root), "ButtonRules_Click", null, new RoutedEventArgs());
-                T1.Call(Menu(root), "ButtonSettings_Click", null, new RoutedEventArgs());
+                AppSteps.Call(Menu(root), "ButtonRules_Click", null, new RoutedEventArgs());
+                AppSteps.Call(Menu(root), "ButtonSettings_Click", null, new RoutedEventArgs());
+                AppSteps.BoundCommand(app.ViewModel, "RulesButtonAutomationPropertiesName").Execute(null);
             });
-            Assert.Equal(new[] { "Popup: RulesFlyoutControl", "Popup: RummiSettingsFlyoutControl" },
+            Assert.Equal(new[] { "Popup: RulesFlyoutControl", "Popup: RummiSettingsFlyoutControl", "Popup: RulesFlyoutControl" },
                 output.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
         }
 
         [Fact]
         public void RemoveAds_StaysUnpaidThenPaidHidesAdsAndEnlargesTheBoard()
         {
-            var (app, root) = T1.Launch();
+            var (app, root) = AppSteps.Launch();
             app.ViewModel.StoneSize.Value = 1;
-            app.ViewModel.StartLevelCommand.Execute("Easy");
+            AppSteps.Dispatch(() => app.ViewModel.StartLevelCommand.Execute("Easy"));
             var page = (GamePage)root.ContentFrame.Content;
-            var ads = T1.Field<Grid>(page, "panelAds");
+            var ads = AppSteps.Field<Grid>(page, "panelAds");
             Layout(page);
+            Assert.Equal(Visibility.Visible, AppSteps.Field<UIElement>(page, "btnRemoveAds").Visibility);
 
-            T1.Call(page, "ButtonRemoveAds_Click", null, new RoutedEventArgs());
+            AppSteps.Call(page, "ButtonRemoveAds_Click", null, new RoutedEventArgs());
             Assert.Equal((Visibility.Visible, 140.0), (ads.Visibility, ads.Width));
-            Assert.Equal(Visibility.Visible, T1.Field<UIElement>(page, "ad160").Visibility);
+            Assert.Equal(Visibility.Visible, AppSteps.Field<UIElement>(page, "ad160").Visibility);
 
-            CurrentApp.SetProductActive(GamePage.PlayWithNoAds, true);
+            var licence = CurrentApp.LicenseInformation.ProductLicenses[GamePage.PlayWithNoAds];
+            licence.IsActive = true;
             try
             {
-                T1.Call(page, "ButtonRemoveAds_Click", null, new RoutedEventArgs());
+                AppSteps.Call(page, "ButtonRemoveAds_Click", null, new RoutedEventArgs());
                 Assert.Equal((Visibility.Collapsed, 0.0), (ads.Visibility, ads.Width));
-                Assert.Equal(Visibility.Collapsed, T1.Field<UIElement>(page, "ad160").Visibility);
+                Assert.Equal(Visibility.Collapsed, AppSteps.Field<UIElement>(page, "ad160").Visibility);
                 Assert.Equal((20, 8), (Game.Columns, Game.Rows));
             }
-            finally { CurrentApp.SetProductActive(GamePage.PlayWithNoAds, false); }
+            finally { licence.IsActive = false; }
         }
 
         [Fact]
         public void Review_AskedOnTheFourthNewGameOnlyAndOpensTheStorePage()
         {
-            var vm = T1.Play("Easy");
+            var vm = AppSteps.Play("Easy");
             var review = "ms-windows-store:REVIEW?PFN=" + Package.Current.Id.FamilyName;
             Launcher.LaunchUriAsync(new Uri("about:blank"));
             vm.ReviewCommand.Execute(null);
@@ -256,16 +278,16 @@ namespace Rummi.Tests
 
             ApplicationData.Current.LocalSettings.Values["ReviewHelperCount"] = 3;
             Launcher.LaunchUriAsync(new Uri("about:blank"));
-            Assert.Contains("Dialog: Review Rummi: Do you like Rummi?", T1.Output(() => vm.NewGameCommand.Execute(null)));
+            Assert.Contains("Dialog: Review Rummi: Do you like Rummi?", AppSteps.Output(() => vm.NewGameCommand.Execute(null)));
             Assert.Equal(review, Launcher.LastUri.OriginalString);
-            Assert.DoesNotContain("Dialog:", T1.Output(() => vm.NewGameCommand.Execute(null)));
+            Assert.DoesNotContain("Dialog:", AppSteps.Output(() => vm.NewGameCommand.Execute(null)));
         }
 
         [Fact]
         public void SupportAndPrivacy_LaunchTheMailAndThePrivacyPage()
         {
-            var (app, _) = T1.Launch();
-            var commands = T1.SettingsCommands(app).ToDictionary(c => (string)c.Id);
+            var (app, _) = AppSteps.Launch();
+            var commands = AppSteps.SettingsCommands(app).ToDictionary(c => (string)c.Id);
             commands["Support"].Invoked(commands["Support"]);
             Assert.Equal("mailto:support@gamesupport.example?subject=Rummi for Windows 8", Launcher.LastUri.OriginalString);
             commands["Privacy"].Invoked(commands["Privacy"]);

@@ -913,6 +913,7 @@ namespace Rummi.Models
 
         public void Trace(string format, params object[] args)
         {
+            Log.AppendLine(string.Format(format, args));
         }
 
         public IEnumerable<Player> ComputerOpponents => Players.Where(p => !(p is HumanPlayer));

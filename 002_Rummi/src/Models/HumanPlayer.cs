@@ -169,6 +169,11 @@ namespace Rummi.Models
 
                 foreach (var s in stones)
                 {
+                    // A joker goes back to the rack with no value, as DropStoneBackToRack does.
+                    if (s.IsJoker)
+                    {
+                        s.Value = 0;
+                    }
                     if (!RackStones.Contains(s))
                     {
                         AddStoneToRack(s);

@@ -65,6 +65,8 @@ namespace Rummi.ViewModels
     public ICommand ShowMenuCommand { get; private set; }
     public ICommand ReviewCommand { get; private set; }
     public ICommand StatsCommand { get; private set; }
+    public ICommand RulesCommand { get; private set; }
+    public ICommand MuteUnmuteCommand { get; private set; }
     public ICommand SupportCommand { get; private set; }
 
     public SettingValue<bool> PlaySounds { get; private set; }
@@ -173,6 +175,8 @@ namespace Rummi.ViewModels
       this.StartLevelCommand = new RelayCommand<string>(this.OnStartLevel);
       this.ReviewCommand = new RelayCommand(OnReview);
       this.StatsCommand = new RelayCommand(OnStats);
+      this.RulesCommand = new RelayCommand(() => RulesFlyout.Current.ShowIndependent());
+      this.MuteUnmuteCommand = new RelayCommand(() => this.PlaySounds.Value = !this.PlaySounds.Value);
       this.SupportCommand = new RelayCommand(OnSupport);
       this.ShareCommand = new RelayCommand(OnShare);
     }
@@ -221,6 +225,8 @@ namespace Rummi.ViewModels
       // player that never acts.
       if (!(this.Game.ActivePlayer is HumanPlayer))
         this.Game.ActivePlayer.Execute();
+      else
+        this.Game.ActivePlayer.IsActive = true;
     }
 
     private async void OnReview()

@@ -12,10 +12,10 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// Shared setup of t2's tests: the app's view model with a freshly dealt game, and tiles named
+    /// The tile setup: the app's view model with a freshly dealt game, and tiles named
     /// "R5" (colour letter B, Y, G or R and value) or "J" (a joker) moved where a test needs them.
     /// </summary>
-    static class T2
+    static class TileSetup
     {
         /// <summary>
         /// Creates the app as App.xaml does, loads its view model and starts a level from the
@@ -26,7 +26,7 @@ namespace Rummi.Tests
             Game.Columns = 25;
             Game.Rows = 20;
             Windows.Storage.ApplicationData.Current.RoamingSettings.Values[nameof(MainViewModel.DefaultSort)] = (int)DefaultSort.None;
-            return T1.Play(level);
+            return AppSteps.Play(level);
         }
 
         /// <summary>

@@ -7,6 +7,8 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
+using System.Xml.Linq;
 using Newtonsoft.Json;
 using Rummi.Models.Json;
 using Rummi.ViewModels;
@@ -19,10 +21,10 @@ using Xunit;
 namespace Rummi.Tests
 {
     /// <summary>
-    /// Shared steps of t1's tests: launching the app as the host does, calling private handlers,
-    /// waiting for async outcomes, capturing output and a one-request HTTP receiver on loopback.
+    /// The app's launch and call steps: launching the app as the host does, calling private
+    /// handlers, waiting for async outcomes, capturing output and an HTTP receiver on loopback.
     /// </summary>
-    static class T1
+    static class AppSteps
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -77,6 +79,40 @@ namespace Rummi.Tests
             var args = new SettingsPaneCommandsRequestedEventArgs();
             Handler(SettingsPane.GetForCurrentView(), "CommandsRequested", app).DynamicInvoke(SettingsPane.GetForCurrentView(), args);
             return args.Request.ApplicationCommands;
+        }
+
+        /// <summary>
+        /// The command that GamePage.xaml binds to the button with the x:Uid, resolved from the
+        /// page's view model as the binding does, through the button's own DataContext binding.
+        /// </summary>
+        internal static ICommand BoundCommand(MainViewModel vm, string uid)
+        {
+            var button = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Views", "Pages", "GamePage.xaml")).Descendants()
+                .Single(e => (string)e.Attribute(XName.Get("Uid", "http://schemas.microsoft.com/winfx/2006/xaml")) == uid);
+            object source = vm;
+            foreach (var binding in new[] { "DataContext", "Command" }.Select(a => (string)button.Attribute(a)).Where(b => b != null))
+                foreach (var name in binding.Substring("{Binding ".Length).TrimEnd('}').Split('.'))
+                    source = source.GetType().GetProperty(name).GetValue(source);
+            return (ICommand)source;
+        }
+
+        /// <summary>
+        /// Runs the action with a queue standing in for the window's dispatcher as the
+        /// SynchronizationContext, then the work it posted there.
+        /// </summary>
+        internal static void Dispatch(Action action)
+        {
+            var queue = new Queue();
+            SynchronizationContext.SetSynchronizationContext(queue);
+            try { action(); }
+            finally { SynchronizationContext.SetSynchronizationContext(null); }
+            queue.Work.ForEach(work => work());
+        }
+
+        class Queue : SynchronizationContext
+        {
+            public readonly System.Collections.Generic.List<Action> Work = new System.Collections.Generic.List<Action>();
+            public override void Post(SendOrPostCallback d, object state) => Work.Add(() => d(state));
         }
 
         internal static void WaitFor(Func<bool> outcome)
