@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ReflectionIT.Universal.Converters;
 using ReflectionIT.Universal.Helpers;
 using ReflectionIT.Windows8.Converters;
 using ReflectionIT.Windows8.Helpers;
@@ -15,12 +13,10 @@ using Rummi.Models;
 using Rummi.Selectors;
 using Windows.Storage;
 using Windows.UI;
-using Windows.UI.Popups;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
-using Windows.UI.Xaml.Navigation;
 using Xunit;
 
 namespace Rummi.Tests

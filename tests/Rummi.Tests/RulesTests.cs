@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Rummi.Models;
 using Rummi.Models.Json;
 using Rummi.Models.Stats;
-using Windows.Foundation;
 using Xunit;
 
 namespace Rummi.Tests

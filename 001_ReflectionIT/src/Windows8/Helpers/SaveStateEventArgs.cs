@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace ReflectionIT.Windows8.Helpers {
     /// <summary>
@@ -8,13 +7,5 @@ namespace ReflectionIT.Windows8.Helpers {
     public delegate void SaveStateEventHandler(object sender, SaveStateEventArgs e);
 
     public class SaveStateEventArgs : EventArgs {
-        public SaveStateEventArgs(Dictionary<string, object> pageState) {
-            PageState = pageState;
-        }
-
-        /// <summary>
-        /// Empty dictionary for the page to fill.
-        /// </summary>
-        public Dictionary<string, object> PageState { get; private set; }
     }
 }

@@ -1,4 +1,6 @@
-// Says whether the finished game was won or lost.
+/*
+ * Says whether the finished game was won or lost.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

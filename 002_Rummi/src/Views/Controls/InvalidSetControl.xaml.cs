@@ -1,4 +1,6 @@
-// Body of HumanPlayer's "Invalid Sets" dialog: what makes a set valid.
+/*
+ * Body of HumanPlayer's "Invalid Sets" dialog: what makes a set valid.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

@@ -1,4 +1,6 @@
-// Renames the player it is bound to (GamePage's player-name popup).
+/*
+ * Renames the player it is bound to (GamePage's player-name popup).
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

@@ -1,4 +1,6 @@
-// One player's statistics: name, total score, games won and lost.
+/*
+ * One player's statistics: name, total score, games won and lost.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

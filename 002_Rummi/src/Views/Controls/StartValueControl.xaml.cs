@@ -1,4 +1,6 @@
-// The points laid towards the initial meld against the level's start value.
+/*
+ * The points laid towards the initial meld against the level's start value.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

@@ -1,4 +1,6 @@
-// One level's statistics: a ScoreControl per player and the level's Reset.
+/*
+ * One level's statistics: a ScoreControl per player and the level's Reset.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

@@ -1,4 +1,6 @@
-// One tile: its value or the joker face in the tile's colour, with the optional ellipse.
+/*
+ * One tile: its value or the joker face in the tile's colour, with the optional ellipse.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Controls

@@ -1,4 +1,6 @@
-// The rules of the game, shown in the Rules flyout.
+/*
+ * The rules of the game, shown in the Rules flyout.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Flyouts

@@ -1,4 +1,7 @@
-// The settings flyout's body: a control bound to each setting of MainViewModel and the colour scheme.
+/*
+ * The settings flyout's body: a control bound to each setting of MainViewModel and the colour
+ * scheme.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Flyouts

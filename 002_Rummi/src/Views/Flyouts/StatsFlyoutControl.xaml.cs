@@ -1,4 +1,6 @@
-// The statistics flyout's body: a StatsControl for each level.
+/*
+ * The statistics flyout's body: a StatsControl for each level.
+ */
 using Windows.UI.Xaml.Controls;
 
 namespace Rummi.Views.Flyouts

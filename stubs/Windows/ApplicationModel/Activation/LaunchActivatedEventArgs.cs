@@ -3,6 +3,5 @@ namespace Windows.ApplicationModel.Activation
 {
     public sealed class LaunchActivatedEventArgs
     {
-        public string Arguments { get; internal set; } = "";
     }
 }

@@ -1,11 +1,8 @@
 // Stand-in for Windows.ApplicationModel.Store.CurrentApp, a billing service that answers unpaid: the
 // app is a trial, no product is active and purchase requests change nothing.
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Windows.Foundation;
 using static System.Runtime.InteropServices.WindowsRuntime.AsyncInfo;
-
-[assembly: InternalsVisibleTo("Rummi.Tests")]
 
 namespace Windows.ApplicationModel.Store
 {
@@ -16,9 +13,6 @@ namespace Windows.ApplicationModel.Store
         public static IAsyncOperation<string> RequestAppPurchaseAsync(bool includeReceipt) => Done(() => "");
 
         public static IAsyncOperation<string> RequestProductPurchaseAsync(string productId, bool includeReceipt) => Done(() => "");
-
-        // For tests only: nothing else turns a product paid.
-        internal static void SetProductActive(string productId, bool active) => LicenseInformation.ProductLicenses[productId].IsActive = active;
     }
 
     public sealed class LicenseInformation

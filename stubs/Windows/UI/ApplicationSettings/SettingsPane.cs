@@ -1,5 +1,5 @@
-// Stand-in for Windows.UI.ApplicationSettings' settings charm: Show raises CommandsRequested,
-// whose request collects the app's commands.
+// Stand-in for Windows.UI.ApplicationSettings' settings charm: CommandsRequested, raised when the
+// charm is shown (there is no charm here), collects the app's commands in its request.
 using System.Collections.Generic;
 using Windows.Foundation;
 using Windows.UI.Popups;
@@ -13,8 +13,6 @@ namespace Windows.UI.ApplicationSettings
         public static SettingsPane GetForCurrentView() => current;
 
         public event TypedEventHandler<SettingsPane, SettingsPaneCommandsRequestedEventArgs> CommandsRequested;
-
-        public static void Show() => current.CommandsRequested?.Invoke(current, new SettingsPaneCommandsRequestedEventArgs());
     }
 
     public sealed class SettingsPaneCommandsRequestedEventArgs

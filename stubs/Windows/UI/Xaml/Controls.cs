@@ -39,8 +39,6 @@ namespace Windows.UI.Xaml.Controls
         readonly Stack<(Type, object)> _backStack = new Stack<(Type, object)>();
         (Type, object) _current;
 
-        public bool CanGoBack => _backStack.Count > 0;
-
         /// <summary>
         /// Creates the page, leaves the old one (OnNavigatedFrom), shows the new one and calls
         /// its OnNavigatedTo.

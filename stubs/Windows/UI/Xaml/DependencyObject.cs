@@ -23,7 +23,6 @@ namespace Windows.UI.Xaml
     public sealed class DependencyPropertyChangedEventArgs
     {
         public DependencyProperty Property { get; internal set; }
-        public object OldValue { get; internal set; }
         public object NewValue { get; internal set; }
     }
 
@@ -58,7 +57,7 @@ namespace Windows.UI.Xaml
             var old = GetValue(dp);
             _values[dp] = value;
             if (!Equals(old, value))
-                dp.Changed?.Invoke(this, new DependencyPropertyChangedEventArgs { Property = dp, OldValue = old, NewValue = value });
+                dp.Changed?.Invoke(this, new DependencyPropertyChangedEventArgs { Property = dp, NewValue = value });
         }
     }
 }

@@ -74,7 +74,7 @@ namespace Windows.UI.Xaml.Media.Animation
     public class Timeline : DependencyObject
     {
         internal DependencyObject Target;
-        internal string TargetName, TargetProperty;
+        internal string TargetProperty;
 
         public TimeSpan? BeginTime { get; set; }
         public Duration Duration { get; set; }
@@ -133,7 +133,6 @@ namespace Windows.UI.Xaml.Media.Animation
         public ClockState GetCurrentState() => _state;
 
         public static void SetTarget(Timeline timeline, DependencyObject target) => timeline.Target = target;
-        public static void SetTargetName(Timeline element, string name) => element.TargetName = name;
         public static void SetTargetProperty(Timeline element, string path) => element.TargetProperty = path;
     }
 }

@@ -110,8 +110,6 @@ namespace Windows.UI.Xaml.Markup
 
     public struct XmlnsDefinition
     {
-        public string XmlNamespace;
-        public string Namespace;
     }
 }
 
