@@ -41,21 +41,66 @@ namespace Rummi.Tests
             Assert.Empty(cpu.RackStones2.Intersect(meld));
         }
 
-        [Fact]
-        public void AComputerThatCanPlaceNothingDrawsTheFirstPoolTileAndPasses()
+        [Theory]
+        [InlineData("R1 B3 Y5 G7", "")]
+        [InlineData("J", "B7 Y7 G7 R7")]
+        public void AComputerThatCanPlaceNothingDrawsTheFirstPoolTileAndPasses(string rack, string table)
         {
             var game = TileSetup.NewGame(GameLevel.Medium);
             game.HumanPlayer.Execute();
             var cpu = (ComputerPlayer)game.ActivePlayer;
-            TileSetup.Rack(cpu, "R1 B3 Y5 G7");
+            TileSetup.Rack(cpu, rack);
+            if (table != "")
+            {
+                TileSetup.Table(game, table, 2, 1);
+                cpu.IsStarted = true;
+            }
             var drawn = game.Pool[0];
 
-            cpu.Execute();
+            Assert.True(Task.Run(cpu.Execute).Wait(TimeSpan.FromSeconds(30)));
 
             Assert.Same(game.HumanPlayer, game.ActivePlayer);
-            Assert.Equal(new[] { "R1", "B3", "Y5", "G7", drawn.ToString() }, cpu.RackStones.Select(s => s.ToString()));
+            Assert.Equal(rack + " " + TileSetup.Names(new[] { drawn }), cpu.RackStones.Names());
             Assert.Contains(drawn, cpu.RackStones2);
-            Assert.Empty(game.VisualSets);
+            Assert.Equal(table, string.Join(" ", game.VisualSets.Select(vs => vs.Stones.Names())));
+        }
+
+        [Fact]
+        public void AStolenJokerThatNoSetTakesBackStaysOnTheComputersRack()
+        {
+            var game = TileSetup.NewGame(GameLevel.Medium);
+            game.HumanPlayer.Execute();
+            var cpu = (ComputerPlayer)game.ActivePlayer;
+            cpu.IsStarted = true;
+            var group = TileSetup.Table(game, "B7 Y7 G7 J", 2, 1);
+            var joker = group.Stones[3];
+            TileSetup.Rack(cpu, "R7 B1");
+
+            var play = Task.Run(() =>
+            {
+                while (game.ActivePlayer == cpu)
+                    cpu.Execute();
+            });
+
+            Assert.True(play.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal("B7 Y7 G7 R7", Assert.Single(game.Sets).Stones.Names());
+            Assert.Contains(joker, cpu.RackStones);
+            Assert.Null(joker.Set);
+        }
+
+        [Fact]
+        public void AComputersGroupGivesItsJokerTheGroupsValue()
+        {
+            var game = TileSetup.NewGame(GameLevel.Medium);
+            var cpu = (ComputerPlayer)game.Players[1];
+            var s = TileSetup.Rack(cpu, "R7 B7 J");
+            s[2].Value = 5;
+            cpu.FirstJoker = s[2];
+
+            var group = cpu.MakeStoneGroupsAndRuns(cpu.RackStones).First();
+
+            Assert.Contains(s[2], group.Stones);
+            Assert.Equal(7, s[2].Value);
         }
 
         [Theory]

@@ -218,10 +218,14 @@ namespace Rummi.Tests
             AppSteps.WaitFor(() => AppSteps.Field<Storyboard>(page, "StoryboardYourTurn").GetCurrentState() == ClockState.Filling);
 
             Layout(page);
+            AppSteps.Call(page, "Canvas_Loaded", new Grid(), new RoutedEventArgs());
             vm.StoneSize.Value = 0;
             Assert.Equal((21, 8), (Game.Columns, Game.Rows));
+            TileSetup.Table(vm.Game, "B7 Y7 G7", 2, 5);
+            var lower = TileSetup.Table(vm.Game, "R1 R2 R3", 2, 7);
             vm.StoneSize.Value = 2;
             Assert.Equal((17, 6), (Game.Columns, Game.Rows));
+            Assert.Equal((5, 6), (lower.Row, lower.Column));
         }
 
         [Fact]

@@ -88,6 +88,22 @@ namespace Rummi.Tests
             Assert.Equal(2, run.Column);
         }
 
+        [Fact]
+        public void TakingAnInnerTileOutOfAComputersRunMovesTheLaterTilesToTheSplitPartOnly()
+        {
+            var game = TileSetup.NewGame(GameLevel.Medium);
+            var run = TileSetup.Table(game, "R2 R3 R4 R5 R6 R7", 2, 1).Set;
+            var r8 = TileSetup.Take(game, "R8")[0];
+            var grp = new StoneGroup(run);
+            Assert.True(grp.TryAddStone(r8));
+
+            grp.Remove(run.Stones[3]);
+
+            Assert.Equal(("R2 R3 R4", "R6 R7 R8"), (grp.Stones.Names(), grp.SplitStoneGroup.Stones.Names()));
+            Assert.Empty(grp.AddedStones);
+            Assert.Contains(r8, grp.SplitStoneGroup.AddedStones);
+        }
+
         [Theory]
         [InlineData(DefaultSort.Color, "B2 B5 G1 G4", "Y3", "B2 B5 Y3 G1 G4")]
         [InlineData(DefaultSort.Color, "B2 Y5", "R3", "B2 Y5 R3")]

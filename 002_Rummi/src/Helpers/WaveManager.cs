@@ -72,8 +72,9 @@ namespace Rummi.Helpers
          // A new voice per call lets the same sound overlap with itself.
          SourceVoice sourceVoice = new SourceVoice(_xAudio, buffer.WaveFormat, true);
          sourceVoice.SubmitSourceBuffer(buffer, buffer.DecodedPacketsInfo);
-         // The voice frees itself once its buffer has finished playing.
-         sourceVoice.BufferEnd += (ptr) => sourceVoice.DestroyVoice();
+         // The voice is freed once its buffer has finished playing, off the audio thread that
+         // raises BufferEnd, since a voice may not be destroyed from within its own callback.
+         sourceVoice.BufferEnd += (ptr) => Task.Run(() => sourceVoice.DestroyVoice());
          sourceVoice.Start();
       }
 
@@ -100,7 +101,7 @@ namespace Rummi.Helpers
             {
                // Unsubscribes before destroying the voice, so the task result is set exactly once.
                sourceVoice.BufferEnd -= onBufferEnd;
-               sourceVoice.DestroyVoice();
+               Task.Run(() => sourceVoice.DestroyVoice());
 
                tcs.SetResult(true);
             };

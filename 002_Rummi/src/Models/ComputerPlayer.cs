@@ -153,16 +153,33 @@ namespace Rummi.Models
                     Game.Trace("Ongebruikte joker {0} terugplaatsen ", this.FirstJoker);
                     var set = this.FirstJoker.Set;
                     var sg = new StoneGroup(set);
+                    // Each set is tried once, in random order; when none takes the joker it stays
+                    // on the rack.
+                    var sets = Game.Sets.ToList();
                     while (!set.IsValid || !Game.Sets.Contains(set) || set.Stones.Any(s => s.IsJoker) || !sg.TryAddStone(this.FirstJoker) || !sg.IsValidAndSplitOrMergedValid())
                     {
-                        set = Game.Sets.RandomPick();
+                        sets.Remove(set);
+                        if (sets.Count == 0)
+                        {
+                            set = null;
+                            break;
+                        }
+                        set = sets.RandomPick();
                         sg = new StoneGroup(set);
                     }
-                    Game.Trace("in set {0}", set);
-                    sg = new StoneGroup(set);
-                    sg.TryAddStone(this.FirstJoker);
-                    this.ApplyStoneGroup(sg);
-                    this.Validate();
+                    if (set != null)
+                    {
+                        Game.Trace("in set {0}", set);
+                        sg = new StoneGroup(set);
+                        sg.TryAddStone(this.FirstJoker);
+                        this.ApplyStoneGroup(sg);
+                        this.Validate();
+                    }
+                    else
+                    {
+                        this.FirstJoker.Set = null;
+                        this.AddStoneToRack(this.FirstJoker);
+                    }
                     this.ClearJoker();
                 }
             }
@@ -951,20 +968,31 @@ namespace Rummi.Models
         {
             if (this.RackStones.Count == 1 && FirstJoker != null && FirstJoker.Set == null)
             {
-                var set = Game.Sets.RandomPick();
+                // Each set is tried once, in random order.
+                var sets = Game.Sets.ToList();
+                var set = sets.RandomPick();
                 var sg = new StoneGroup(set);
                 while (!set.IsValid || !Game.Sets.Contains(set) || !sg.TryAddStone(this.FirstJoker) || !sg.IsValidAndSplitOrMergedValid())
                 {
-                    set = Game.Sets.RandomPick();
+                    sets.Remove(set);
+                    if (sets.Count == 0)
+                    {
+                        set = null;
+                        break;
+                    }
+                    set = sets.RandomPick();
                     sg = new StoneGroup(set);
                 }
-                Game.Trace("Aansluiten 0 adding last joker stone {0} to set {1}", this.FirstJoker, set);
-                sg = new StoneGroup(set);
-                sg.TryAddStone(this.FirstJoker);
-                this.ApplyStoneGroup(sg);
-                this.Validate();
-                this.ClearJoker();
-                return true;
+                if (set != null)
+                {
+                    Game.Trace("Aansluiten 0 adding last joker stone {0} to set {1}", this.FirstJoker, set);
+                    sg = new StoneGroup(set);
+                    sg.TryAddStone(this.FirstJoker);
+                    this.ApplyStoneGroup(sg);
+                    this.Validate();
+                    this.ClearJoker();
+                    return true;
+                }
             }
 
             foreach (var rackStone in this.RackStones.Where(s => !s.IsJoker).ToArray())

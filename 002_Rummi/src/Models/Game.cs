@@ -257,10 +257,11 @@ namespace Rummi.Models
                 // also grow the grid through ExtraSize.
                 FixOverlap();
 
-                // The mute state from before loading is restored after SetIsFinished and YourTurn;
-                // a game found to be finished plays the game-over sound from the IsFinished
-                // setter.
+                // Sounds are muted while SetIsFinished and YourTurn run, so a game found to be
+                // finished plays no game-over sound from the IsFinished setter; the mute state
+                // from before loading is restored after them.
                 var savedMuted = SoundHelper.IsMuted;
+                SoundHelper.IsMuted = true;
                 SetIsFinished();
                 if (!IsFinished)
                 {
@@ -720,7 +721,8 @@ namespace Rummi.Models
             }
 
             int c = vs.Column;
-            int r = vs.Row;
+            // A row left past the grid when the grid shrank starts the search at the last row.
+            int r = Math.Min(vs.Row, Rows - 1);
             if (Rows > 0 && Columns > 0)
             {
                 var rows = new List<int>(Rows);

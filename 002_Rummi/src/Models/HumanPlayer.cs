@@ -716,6 +716,7 @@ namespace Rummi.Models
             {
                 var setStones = set.Stones.ToArray();
                 var newSetStones = newSet.Stones.ToArray();
+                var newSetColumn = newSet.Column;
 
                 // Before the initial meld, a run may not be merged into a set already committed to
                 // the table.
@@ -777,6 +778,7 @@ namespace Rummi.Models
 
                                             newSet.Stones.Clear();
                                             newSet.Stones.AddRange(newSetStones);
+                                            newSet.Column = newSetColumn;
 
                                             newSet.SyncStones();
                                             newSet.ResetIsRun();
@@ -828,6 +830,11 @@ namespace Rummi.Models
                 if (sort == DefaultSort.LastUsed)
                 {
                     sort = this.LastSortOrder.Value;
+                    // With no sort chosen yet the tile is appended, as without a default sort.
+                    if (sort == DefaultSort.None)
+                    {
+                        indexOfStone = -1;
+                    }
                 }
                 if (!stone.IsJoker)
                 {

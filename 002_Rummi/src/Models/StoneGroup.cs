@@ -99,8 +99,8 @@ namespace Rummi.Models
             {
                 if (l.Any(s => s.IsJoker)) l.Remove(l.First(s => s.IsJoker));
             }
-            IsRun = false;
             Stones = new ReadOnlyCollection<Stone>(l);
+            IsRun = false;
             AddedStones = l.ToList();
             Total = Stones.Where(s => (!s.IsJoker)).Sum(s => s.Value);
         }
@@ -196,11 +196,13 @@ namespace Rummi.Models
                     else
                     {
                         // Removing an inner stone of a run splits it: stones after the index form
-                        // the split group and stones before it stay here.
+                        // the split group, and leave this group's added stones, and stones before
+                        // it stay here.
                         var newStonesGrp = new StoneGroup { IsRun = true };
                         newStonesGrp.Stones = new ReadOnlyCollection<Stone>(stones.Skip(index + 1).ToList());
                         newStonesGrp.AddedStones = newStonesGrp.Stones.ToList();
                         SplitStoneGroup = newStonesGrp;
+                        AddedStones.RemoveAll(s1 => newStonesGrp.Stones.Contains(s1));
 
                         stones = stones.Take(index).ToList();
                     }

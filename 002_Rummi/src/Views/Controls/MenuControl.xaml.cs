@@ -2,8 +2,8 @@
  * Code-behind for the menu panel: the constructor shows the package version and subscribes to the
  * colour scheme of the app-wide StoneColorConverter1 resource. When that scheme changes, the four
  * menu colour properties are re-announced through PropertyChanged so bindings read them again. All
- * three level buttons share one handler that raises StartLevelClicked with empty arguments, so
- * subscribers cannot tell which level was chosen.
+ * three level buttons share one handler that raises StartLevelClicked with empty arguments and
+ * starts the level named in the clicked button's Tag through StartLevelCommand.
  */
 using ReflectionIT.Windows8.Helpers;
 using Rummi.Converters;
