@@ -145,7 +145,7 @@ namespace Rummi.Tests
         /// </summary>
         internal static void SaveGame(JsonGame game)
         {
-            var path = Path.Combine(ApplicationData.Current.LocalFolder.Path, "CurrentGameX.json.txt");
+            var path = Path.Combine(ApplicationData.Current.RoamingFolder.Path, "CurrentGameX.json.txt");
             if (game == null)
                 File.Delete(path);
             else

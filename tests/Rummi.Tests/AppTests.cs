@@ -65,7 +65,7 @@ namespace Rummi.Tests
 
             await e.SuspendingOperation.DeferralCompleted.WaitAsync(TimeSpan.FromSeconds(20));
             Assert.Equal(4242, JsonConvert.DeserializeObject<Stats>((string)ApplicationData.Current.RoamingSettings.Values["Stats5"]).Hard.YourScores.Total);
-            var saved = JsonConvert.DeserializeObject<JsonGame>(File.ReadAllText(Path.Combine(ApplicationData.Current.LocalFolder.Path, "CurrentGameX.json.txt")));
+            var saved = JsonConvert.DeserializeObject<JsonGame>(File.ReadAllText(Path.Combine(ApplicationData.Current.RoamingFolder.Path, "CurrentGameX.json.txt")));
             Assert.Equal(vm.Game.HumanPlayer.RackStones.Select(s => s.ID), saved.Players[0].StoneIDs);
         }
 

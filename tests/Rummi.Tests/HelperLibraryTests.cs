@@ -40,6 +40,7 @@ namespace Rummi.Tests
             local.Value = new[] { 2, 3 };
             Assert.Equal("[2,3]", File.ReadAllText(Path.Combine(folder.Path, "numbers.json")));
 
+            folder = ApplicationData.Current.RoamingFolder;
             File.Delete(Path.Combine(folder.Path, "names.json"));
             var changed = new List<string>();
             var file = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "names.json", new Lazy<List<string>>(() => new List<string> { "default" }), v => changed.Add(v[0]));
@@ -48,6 +49,7 @@ namespace Rummi.Tests
             file.PropertyChanged += (s, e) => notified++;
             await file.SaveAsync(new List<string> { "saved" });
             Assert.Equal(("saved", 1), (changed.Single(), notified));
+            Assert.Equal("[\"saved\"]", File.ReadAllText(Path.Combine(folder.Path, "names.json")));
             var reloaded = await StorageFileSettingValue<List<string>>.CreateAndLoadAsync(folder, "names.json", new Lazy<List<string>>(() => null));
             Assert.Equal("saved", reloaded.Value.Single());
         }
@@ -103,11 +105,13 @@ namespace Rummi.Tests
             if (File.Exists(cache))
                 File.Delete(cache);
             var seen = new List<string>();
+            var streams = new List<Stream>();
             Func<string, Task> start = async body =>
             {
                 var (port, requests) = AppSteps.Receive(1, body);
                 await new ResourceDownloadAndCacher(new[] { "Data" }, "words.txt", $"http://127.0.0.1:{port}/words.txt", s =>
                 {
+                    streams.Add(s);
                     using (var reader = new StreamReader(s, leaveOpen: true))
                         seen.Add(reader.ReadToEnd());
                     if (seen.Last() == "rejected")
@@ -121,6 +125,7 @@ namespace Rummi.Tests
 
             Assert.Equal(new[] { "installed", "fresh", "fresh", "rejected" }, seen);
             Assert.Equal("fresh", File.ReadAllText(cache));
+            Assert.False(streams[2].CanRead); // the cached file is closed once read
         }
 
         [Fact]
@@ -152,10 +157,10 @@ namespace Rummi.Tests
         {
             var ago = new FileTimeUtcToAgoTextConverter();
             var old = DateTime.Now.AddDays(-5);
-            Assert.Equal(string.Format("{0:d MMM}", old), Convert(ago, old.Ticks));
+            Assert.Equal(string.Format("{0:d MMM}", old), Convert(ago, old.ToFileTimeUtc()));
             var spans = new[] { (27, 0, 0, "1d 3h ago"), (24, 0, 0, "1d ago"), (2, 5, 0, "2h 5m ago"), (2, 0, 0, "2h ago"), (0, 5, 30, "5m 30s ago"), (0, 5, 0, "5m ago"), (0, 0, 45, "45s ago") };
             foreach (var (h, m, s, text) in spans)
-                Assert.Equal(text, Convert(ago, DateTime.Now.Subtract(new TimeSpan(h, m, s)).Ticks));
+                Assert.Equal(text, Convert(ago, DateTime.UtcNow.Subtract(new TimeSpan(h, m, s)).ToFileTimeUtc()));
 
             Assert.Equal(("<7>", "[7]", "7"), (Convert(new FormatConverter { FormatString = "<{0}>" }, 7), Convert(new FormatConverter { FormatString = "<{0}>" }, 7, "[{0}]"), Convert(new FormatConverter(), 7)));
             var time = new TimespanConverter();

@@ -1,10 +1,10 @@
 /*
- * Keeps one typed setting by wrapping a LocalFileSettingValue<T> and passing its value, loading
- * and saving straight through to it. Callers use the static CreateAndLoadAsync overloads. Each
- * overload fills in missing arguments and forwards to the six-argument one. That overload builds
- * the object and awaits LoadAsync before returning, so callers always get an instance that is
- * already loaded. Change notices from the wrapped setting are raised again from this object, so
- * bindings on it stay current.
+ * Keeps one typed setting in a file in the given folder by wrapping a LocalFileSettingValue<T>
+ * and passing its value, loading and saving straight through to it. Callers use the static
+ * CreateAndLoadAsync overloads. Each overload fills in missing arguments and forwards to the
+ * six-argument one. That overload builds the object and awaits LoadAsync before returning, so
+ * callers always get an instance that is already loaded. Change notices from the wrapped setting
+ * are raised again from this object, so bindings on it stay current.
  */
 using System;
 using System.Diagnostics;
@@ -73,7 +73,7 @@ namespace ReflectionIT.Universal.Helpers
 
     private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, Object> serializer, Func<Object, T> deseriazlier)
     {
-      _setting = new LocalFileSettingValue<T>(filename, defaultValue, onValueChanged, serializer, deseriazlier);
+      _setting = new LocalFileSettingValue<T>(filename, defaultValue, onValueChanged, serializer, deseriazlier) { Folder = folder };
       // Every change the wrapped setting reports then reaches this object's listeners.
       _setting.PropertyChanged += _setting_PropertyChanged;
     }

@@ -57,15 +57,15 @@ namespace ReflectionIT.Windows8.Converters
     {
         public object Convert(object value, Type typeName, object parameter, string language)
         {
-            // The long is read as DateTime ticks; the difference is then taken against local time.
-            DateTime time = new DateTime((long)value);
-            TimeSpan ts = DateTime.Now.Subtract(time);
+            // The long is read as a UTC file time; the difference is then taken against UTC now.
+            DateTime time = DateTime.FromFileTimeUtc((long)value);
+            TimeSpan ts = DateTime.UtcNow.Subtract(time);
             // Each branch shows at most the two largest units, e.g. 1 day 3 hours gives "1d 3h
             // ago", and past 2 days a date such as "5 Mar" is shown instead.
             if (ts.Days > 0)
             {
                 if (ts.Days > 2)
-                    return String.Format("{0:d MMM}", time);
+                    return String.Format("{0:d MMM}", time.ToLocalTime());
                 else if (ts.Hours > 0)
                     return string.Format("{0}d {1}h ago", ts.Days, ts.Hours);
                 else
@@ -127,8 +127,8 @@ namespace ReflectionIT.Windows8.Converters
                 // MaxValue stands for an unknown duration and shows as "--:--".
                 if (ts == TimeSpan.MaxValue)
                     return "--:--";
-                else if (ts.Hours > 0)
-                    return string.Format("{0}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);
+                else if (ts.TotalHours >= 1)
+                    return string.Format("{0}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
                 else
                     return string.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
             }

@@ -1,7 +1,7 @@
 /*
  * Attached boolean property that fades in any Image it is set on: turning it on hides the image
  * and subscribes to ImageOpened, and when the image opens a storyboard plays the theme fade-in
- * animation on it. Turning the property off removes that handler.
+ * animation on it. Turning the property off removes that handler and shows the image.
  */
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -20,9 +20,9 @@ namespace ReflectionIT.Windows8.Helpers
 
       if (img != null)
       {
-        // Opacity is zeroed whenever the value changes, so the image stays invisible until the
-        // fade-in runs.
-        img.Opacity = 0;
+        // Turning it on zeroes Opacity, so the image stays invisible until the fade-in runs;
+        // turning it off shows the image again.
+        img.Opacity = (bool)e.NewValue ? 0 : 1;
         if ((bool)e.NewValue)
         {
           // Image is ready

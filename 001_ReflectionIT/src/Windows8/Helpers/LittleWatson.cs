@@ -39,7 +39,7 @@ namespace ReflectionIT.Windows8.Helpers {
 				var c = new CrashDump { Tekst = s, AppName = appName, AppVersion = GetAppVersion() };
 				string serialized = Newtonsoft.Json.JsonConvert.SerializeObject(c);
 				var content = new StringContent(serialized, Encoding.UTF8, "application/json");
-				var hc = new HttpClient();
+				using var hc = new HttpClient();
 				// Blocks until the post completes, so the report is sent before the caller
 				// continues.
 				hc.PostAsync("http://crashreports.example/api/CrashDump", content).Wait();

@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 namespace ReflectionIT.Windows8.Helpers
 {
     /// <summary>
-    /// Stores a value in a file in the local application folder.
+    /// Stores a value in a file in the local application folder, or in Folder when one is given.
     /// </summary>
     public class LocalFileSettingValue<T> : SettingValueBase<T> 
     {       
@@ -34,9 +34,11 @@ namespace ReflectionIT.Windows8.Helpers
         {
         }
 
+        internal StorageFolder Folder { get; set; } = ApplicationData.Current.LocalFolder;
+
         protected async override Task<StorageFile> GetValueFileAsync()
         {
-            StorageFolder file = ApplicationData.Current.LocalFolder;
+            StorageFolder file = Folder;
             // Returns null when no item with this name exists or when the item found is a folder
             // rather than a file.
             return await file.TryGetItemAsync(Key) as StorageFile;
@@ -45,7 +47,7 @@ namespace ReflectionIT.Windows8.Helpers
         protected async override Task<StorageFile> CreateValueFileAsync()
         {
             // Replaces any existing file, so every write starts from an empty file.
-            return await ApplicationData.Current.LocalFolder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
+            return await Folder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
         }
 
         /// <summary>
@@ -58,7 +60,7 @@ namespace ReflectionIT.Windows8.Helpers
         {
             try
             {
-                StorageFolder file = ApplicationData.Current.LocalFolder;
+                StorageFolder file = Folder;
                 // Blocks the calling thread until the file is read; a missing file throws here and
                 // ends in the catch, which gives the default.
                 StorageFile item = file.GetFileAsync(Key).AsTask().Result;               
@@ -77,7 +79,7 @@ namespace ReflectionIT.Windows8.Helpers
         {
             try
             {
-                StorageFolder file = ApplicationData.Current.LocalFolder;
+                StorageFolder file = Folder;
                 // A missing file gives null here instead of throwing, so the usual first run takes
                 // the default without an exception.
                 StorageFile item = await file.TryGetItemAsync(Key) as StorageFile;
@@ -110,7 +112,7 @@ namespace ReflectionIT.Windows8.Helpers
             string valueAsJson = Serializer(Value).ToString();
             try
             {
-                StorageFile item = ApplicationData.Current.LocalFolder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting).AsTask().Result;
+                StorageFile item = Folder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting).AsTask().Result;
                 FileIO.WriteTextAsync(item, valueAsJson).AsTask().Wait();
             }
             catch
@@ -121,14 +123,14 @@ namespace ReflectionIT.Windows8.Helpers
         public async Task SaveAsync()
         {
             string valueAsJson = Serializer(Value).ToString();
-            StorageFile item = await ApplicationData.Current.LocalFolder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
+            StorageFile item = await Folder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
             await FileIO.WriteTextAsync(item, valueAsJson);
         }
 
         public async Task SaveAsync(T value)
         {
             string valueAsJson = Serializer(value).ToString();
-            StorageFile item = await ApplicationData.Current.LocalFolder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
+            StorageFile item = await Folder.CreateFileAsync(Key, CreationCollisionOption.ReplaceExisting);
             await FileIO.WriteTextAsync(item, valueAsJson);
             // The file is always rewritten, but the cached value and change notifications only
             // change when the value really differs.

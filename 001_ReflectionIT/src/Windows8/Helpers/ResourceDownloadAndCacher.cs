@@ -40,11 +40,12 @@ namespace ReflectionIT.Windows8.Helpers {
       StorageFile cachedFile = files.FirstOrDefault(this.IsCacheFile);
       if (cachedFile != null) {
         try {
-          this.Processor(await cachedFile.OpenStreamForReadAsync());
+          using (Stream cacheStream = await cachedFile.OpenStreamForReadAsync()) {
+            this.Processor(cacheStream);
+          }
         } catch {
-          // This call is not awaited, so StartAsync can reach the download before the installed
-          // copy has been processed.
-          this.ProcessResourceAsync();
+          // Awaited, so the installed copy is processed before the download can replace it.
+          await this.ProcessResourceAsync();
         }
       } else {
         await this.ProcessResourceAsync();
@@ -94,7 +95,9 @@ namespace ReflectionIT.Windows8.Helpers {
         // example Data + x.xml becomes Data\x.xml.
         string path = string.Join("\\", this.Folders) + "\\" + this.FileName;
         StorageFile file = await Package.Current.InstalledLocation.GetFileAsync(path);
-        this.Processor(await file.OpenStreamForReadAsync());
+        using (Stream stream = await file.OpenStreamForReadAsync()) {
+          this.Processor(stream);
+        }
       } catch {
       }
     }
