@@ -44,7 +44,7 @@ namespace Rummi.Tests
         [Theory]
         [InlineData("R1 B3 Y5 G7", "")]
         [InlineData("J", "B7 Y7 G7 R7")]
-        public void AComputerThatCanPlaceNothingDrawsTheFirstPoolTileAndPasses(string rack, string table)
+        public async Task AComputerThatCanPlaceNothingDrawsTheFirstPoolTileAndPasses(string rack, string table)
         {
             var game = TileSetup.NewGame(GameLevel.Medium);
             game.HumanPlayer.Execute();
@@ -57,7 +57,9 @@ namespace Rummi.Tests
             }
             var drawn = game.Pool[0];
 
-            Assert.True(Task.Run(cpu.Execute).Wait(TimeSpan.FromSeconds(30)));
+            var play = Task.Run(cpu.Execute);
+
+            Assert.Same(play, await Task.WhenAny(play, Task.Delay(TimeSpan.FromSeconds(30))));
 
             Assert.Same(game.HumanPlayer, game.ActivePlayer);
             Assert.Equal(rack + " " + TileSetup.Names(new[] { drawn }), cpu.RackStones.Names());
@@ -66,7 +68,7 @@ namespace Rummi.Tests
         }
 
         [Fact]
-        public void AStolenJokerThatNoSetTakesBackStaysOnTheComputersRack()
+        public async Task AStolenJokerThatNoSetTakesBackStaysOnTheComputersRack()
         {
             var game = TileSetup.NewGame(GameLevel.Medium);
             game.HumanPlayer.Execute();
@@ -82,7 +84,7 @@ namespace Rummi.Tests
                     cpu.Execute();
             });
 
-            Assert.True(play.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Same(play, await Task.WhenAny(play, Task.Delay(TimeSpan.FromSeconds(30))));
             Assert.Equal("B7 Y7 G7 R7", Assert.Single(game.Sets).Stones.Names());
             Assert.Contains(joker, cpu.RackStones);
             Assert.Null(joker.Set);
