@@ -17,13 +17,13 @@ namespace ReflectionIT.Universal.Helpers
     {
     }
 
-    public SettingValue(ApplicationDataContainer container, string key, Lazy<T> defaultValue, Func<T, object> serializer, Func<object, T> deseriazlier)
-      : this(container, key, defaultValue, null, serializer, deseriazlier)
+    public SettingValue(ApplicationDataContainer container, string key, Lazy<T> defaultValue, Func<T, object> serializer, Func<object, T> deserializer)
+      : this(container, key, defaultValue, null, serializer, deserializer)
     {
     }
 
-    public SettingValue(ApplicationDataContainer container, string key, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deseriazlier)
-      : base(key, defaultValue, onValueChanged, serializer, deseriazlier)
+    public SettingValue(ApplicationDataContainer container, string key, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deserializer)
+      : base(key, defaultValue, onValueChanged, serializer, deserializer)
     {
       _container = container;
       OnValueChanged?.Invoke(Value);

@@ -37,18 +37,18 @@ namespace ReflectionIT.Universal.Helpers
     }
     
 
-    public static async Task<StorageFileSettingValue<T>> CreateAndLoadAsync(StorageFolder folder, String filename, Lazy<T> defaultValue, Func<T, Object> serializer, Func<Object,T> deseriazlier)
+    public static async Task<StorageFileSettingValue<T>> CreateAndLoadAsync(StorageFolder folder, String filename, Lazy<T> defaultValue, Func<T, Object> serializer, Func<Object,T> deserializer)
     {
-      return await CreateAndLoadAsync(folder, filename, defaultValue, null, serializer, deseriazlier);
+      return await CreateAndLoadAsync(folder, filename, defaultValue, null, serializer, deserializer);
     }
 
-    public static async Task<StorageFileSettingValue<T>> CreateAndLoadAsync(StorageFolder folder, String filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, Object> serializer, Func<Object, T> deseriazlier)
+    public static async Task<StorageFileSettingValue<T>> CreateAndLoadAsync(StorageFolder folder, String filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, Object> serializer, Func<Object, T> deserializer)
     {
       // The constructors are private, so this is the only way to get an instance, and the await
       // below ensures the value is loaded first.
-      var obj = new StorageFileSettingValue<T>(folder, filename, defaultValue, onValueChanged, serializer, deseriazlier);
-      await obj.LoadAsync();
-      return obj;
+      var instance = new StorageFileSettingValue<T>(folder, filename, defaultValue, onValueChanged, serializer, deserializer);
+      await instance.LoadAsync();
+      return instance;
     }
 
     private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue)
@@ -65,15 +65,15 @@ namespace ReflectionIT.Universal.Helpers
     }
     
 
-    private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue, Func<T, Object> serializer, Func<Object, T> deseriazlier)
-      : this(folder, filename, defaultValue, null, serializer, deseriazlier)
+    private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue, Func<T, Object> serializer, Func<Object, T> deserializer)
+      : this(folder, filename, defaultValue, null, serializer, deserializer)
     {
     }
 
 
-    private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, Object> serializer, Func<Object, T> deseriazlier)
+    private StorageFileSettingValue(StorageFolder folder, String filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, Object> serializer, Func<Object, T> deserializer)
     {
-      _setting = new LocalFileSettingValue<T>(filename, defaultValue, onValueChanged, serializer, deseriazlier) { Folder = folder };
+      _setting = new LocalFileSettingValue<T>(filename, defaultValue, onValueChanged, serializer, deserializer) { Folder = folder };
       // Every change the wrapped setting reports then reaches this object's listeners.
       _setting.PropertyChanged += _setting_PropertyChanged;
     }

@@ -24,13 +24,13 @@ namespace ReflectionIT.Windows8.Helpers
         {
         }
 
-        public LocalFileSettingValue(string filename, Lazy<T> defaultValue, Func<T, object> serializer, Func<object, T> deseriazlier)
-            : this(filename, defaultValue, null, serializer, deseriazlier)
+        public LocalFileSettingValue(string filename, Lazy<T> defaultValue, Func<T, object> serializer, Func<object, T> deserializer)
+            : this(filename, defaultValue, null, serializer, deserializer)
         {
         }
 
-        public LocalFileSettingValue(string filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deseriazlier)
-            : base(filename, defaultValue, onValueChanged, serializer, deseriazlier)
+        public LocalFileSettingValue(string filename, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deserializer)
+            : base(filename, defaultValue, onValueChanged, serializer, deserializer)
         {
         }
 
@@ -38,10 +38,9 @@ namespace ReflectionIT.Windows8.Helpers
 
         protected async override Task<StorageFile> GetValueFileAsync()
         {
-            StorageFolder file = Folder;
             // Returns null when no item with this name exists or when the item found is a folder
             // rather than a file.
-            return await file.TryGetItemAsync(Key) as StorageFile;
+            return await Folder.TryGetItemAsync(Key) as StorageFile;
         }
 
         protected async override Task<StorageFile> CreateValueFileAsync()
@@ -60,12 +59,11 @@ namespace ReflectionIT.Windows8.Helpers
         {
             try
             {
-                StorageFolder file = Folder;
                 // Blocks the calling thread until the file is read; a missing file throws here and
                 // ends in the catch, which gives the default.
-                StorageFile item = file.GetFileAsync(Key).AsTask().Result;               
+                StorageFile item = Folder.GetFileAsync(Key).AsTask().Result;               
                 string valueAsJson = FileIO.ReadTextAsync(item).AsTask().Result;
-                _value = Deseriazlier(valueAsJson);
+                _value = Deserializer(valueAsJson);
             }
             catch
             {
@@ -79,10 +77,9 @@ namespace ReflectionIT.Windows8.Helpers
         {
             try
             {
-                StorageFolder file = Folder;
                 // A missing file gives null here instead of throwing, so the usual first run takes
                 // the default without an exception.
-                StorageFile item = await file.TryGetItemAsync(Key) as StorageFile;
+                StorageFile item = await Folder.TryGetItemAsync(Key) as StorageFile;
                 if (item == null)
                 {
                     _value = _defaultValue.Value;
@@ -90,7 +87,7 @@ namespace ReflectionIT.Windows8.Helpers
                 else
                 {
                     string valueAsJson = await FileIO.ReadTextAsync(item);
-                    _value = Deseriazlier(valueAsJson);
+                    _value = Deserializer(valueAsJson);
                 }
             }
             catch

@@ -8,8 +8,8 @@ namespace ReflectionIT.Windows8.Helpers
     /// </summary>
     public class RoamingSettingValue<T> : SettingValueBase<T>
     {
-        public RoamingSettingValue(string key, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deseriazlier)
-            : base(key, defaultValue, onValueChanged, serializer, deseriazlier)
+        public RoamingSettingValue(string key, Lazy<T> defaultValue, Action<T> onValueChanged, Func<T, object> serializer, Func<object, T> deserializer)
+            : base(key, defaultValue, onValueChanged, serializer, deserializer)
         {
         }
 

@@ -7,7 +7,7 @@ namespace ReflectionIT.Windows8.Helpers
 {
     /// <summary>
     /// A typed value stored under Key, read on first use and written on every change. By default
-    /// it lives in Container, converted by Serializer and Deseriazlier (plain values when none are
+    /// it lives in Container, converted by Serializer and Deserializer (plain values when none are
     /// given); the default value is built only when nothing is stored.
     /// </summary>
     public abstract class SettingValueBase<T> : ObservableObject
@@ -16,20 +16,20 @@ namespace ReflectionIT.Windows8.Helpers
         protected bool _hasValue;
         protected Lazy<T> _defaultValue;
 
-        protected SettingValueBase(string key, Lazy<T> defaultValue, Action<T> onValueChanged = null, Func<T, object> serializer = null, Func<object, T> deseriazlier = null)
+        protected SettingValueBase(string key, Lazy<T> defaultValue, Action<T> onValueChanged = null, Func<T, object> serializer = null, Func<object, T> deserializer = null)
         {
             Key = key;
             _defaultValue = defaultValue;
             OnValueChanged = onValueChanged;
             Serializer = serializer ?? (value => value);
-            Deseriazlier = deseriazlier ?? (value => (T)value);
+            Deserializer = deserializer ?? (value => (T)value);
         }
 
         protected string Key { get; private set; }
 
         protected Func<T, object> Serializer { get; private set; }
 
-        protected Func<object, T> Deseriazlier { get; private set; }
+        protected Func<object, T> Deserializer { get; private set; }
 
         /// <summary>
         /// Called with the new value after each change.
@@ -63,7 +63,7 @@ namespace ReflectionIT.Windows8.Helpers
         public virtual void Load()
         {
             object stored;
-            _value = Container.Values.TryGetValue(Key, out stored) ? Deseriazlier(stored) : _defaultValue.Value;
+            _value = Container.Values.TryGetValue(Key, out stored) ? Deserializer(stored) : _defaultValue.Value;
         }
 
         public virtual void Save()
