@@ -100,7 +100,7 @@ namespace Rummi.Models
                 {
                     if (this.FirstJoker == null)
                     {
-                        if (SteelJoker())
+                        if (StealJoker())
                         {
                             Game.Trace("Joker {0} Stolen:", this.FirstJoker);
                         }
@@ -628,7 +628,7 @@ namespace Rummi.Models
             return false;
         }
 
-        private bool SteelJoker()
+        private bool StealJoker()
         {
             var usedStones = this.Game.Sets.SelectMany(s => s.GetUnrequiredStones()).Where(s => s.IsJoker).ToList();
             if (usedStones.Any())
@@ -1035,7 +1035,6 @@ namespace Rummi.Models
                                         if (sg2.IsValidAndSplitOrMergedValid())
                                         {
                                             this.Game.Trace("Aansluiten 3.2 Overbodige stone {0}, bordje stone {1} to set {2}", stone, rackStone0, set);
-                                            var grp1 = stone.Set;
                                             RemoveStoneFromSet(stone);
                                             this.Game.Trace("Aansluiten 3 Overbodige stone {0} added to set {1}", stone, sg2);
                                             this.Game.Trace("Aansluiten 3 Overbodige stone {0} added to set {1}", rackStone0, sg2);
@@ -1100,8 +1099,8 @@ namespace Rummi.Models
                 if (SG.IsValid)
                 {
                     this.Game.Trace("Aansluiten 4 set {0}", SG);
-                    var joker_sets = new List<Foo>();
-                    foreach (var StoneInSet in SG.Stones.Where(s => s.IsInSet && s != this.FirstJoker).Select(s => new Foo { Stone = s, Set = s.Set }))
+                    var joker_sets = new List<StoneFromSet>();
+                    foreach (var StoneInSet in SG.Stones.Where(s => s.IsInSet && s != this.FirstJoker).Select(s => new StoneFromSet { Stone = s, Set = s.Set }))
                     {
                         var existing = joker_sets.FirstOrDefault(nj => nj.Set == StoneInSet.Set);
                         StoneGroup ssg;
@@ -1331,7 +1330,7 @@ namespace Rummi.Models
                             this.Game.Sets.Remove(fromVisualSet.Set);
                         }
 
-                        var movX = grp.Stones.IndexOf(item)*60;
+                        var movX = grp.Stones.IndexOf(item)*Game.StoneWidth;
                         var move = new Events.MoveStoneMove
                         {
                             Stone = item,
@@ -1487,7 +1486,7 @@ namespace Rummi.Models
             }
         }
 
-        class Foo
+        class StoneFromSet
         {
             public Set Set { get; set; }
 
