@@ -760,15 +760,15 @@ namespace Rummi.Models
 
                 foreach (var row in rows)
                 {
-                    // Despite the name, true marks an occupied cell: every other set in the row
+                    // True marks an occupied cell: every other set in the row
                     // marks the cell before it and its own cells, clamped to the grid.
-                    var isFreeByColumn = Enumerable.Repeat(false, Columns).ToList();
+                    var isOccupiedByColumn = Enumerable.Repeat(false, Columns).ToList();
                     foreach (var s in VisualSets.Where(s => s != vs && s.Row == row))
                     {
                         for (int ii = s.Stones.Count, i = -1; i < ii; i++)
                         {
                             var x = Math.Min(Columns - 1, Math.Max(i + s.Column, 0));
-                            isFreeByColumn[x] = true;
+                            isOccupiedByColumn[x] = true;
                         }
                     }
                     foreach (int column in columns)
@@ -776,7 +776,7 @@ namespace Rummi.Models
                         // A candidate column needs size + 1 unmarked cells starting one cell to
                         // its left, which keeps a gap cell before the set. A window cut short at
                         // the right edge has fewer cells and is rejected.
-                        var range = isFreeByColumn.Skip(Math.Max(0, column - 1)).Take(size + 1).ToArray();
+                        var range = isOccupiedByColumn.Skip(Math.Max(0, column - 1)).Take(size + 1).ToArray();
                         if (range.Length == size + 1)
                         {
                             if (range.All(b => !b))
