@@ -254,16 +254,14 @@ namespace Rummi.Models
                 return;
             }
 
-            bool isStarted = this.IsStarted;
             // The initial-meld check counts only sets made this turn (Set null). If no new set
             // exists, the turn passes without starting.
-            if (!isStarted)
+            if (!this.IsStarted)
             {
                 var visualSets = this.Game.VisualSets.Where(s => s.Set == null);
                 if (visualSets.Any())
                 {
-                    int sum = visualSets.Sum(s => s.Total);
-                    if (sum < this.Game.StartValue)
+                    if (visualSets.Sum(s => s.Total) < this.Game.StartValue)
                     {
                         MessageBox.ShowAsync(string.Format("In order to place tiles on the table, you must make an initial play of at least {0} points in one or more sets. ", this.Game.StartValue), "Initial meld", MessageBoxButton.OK);
 
@@ -304,7 +302,7 @@ namespace Rummi.Models
                 return;
 
             var pt = canvasPos.Subtract(stonePos);
-            var stoneRect = new Rect((int)pt.X, (int)pt.Y, 60, 47);
+            var stoneRect = new Rect((int)pt.X, (int)pt.Y, Game.StoneWidth, 47);
             // A drop above the top of the board canvas is ignored, so nothing is added to the undo
             // stack.
             if (canvasPos.Y < 0)
@@ -518,10 +516,10 @@ namespace Rummi.Models
                                                 // belongs to a third set means the move split the
                                                 // target. That split-off set is removed before the
                                                 // target's stones are restored.
-                                                var removeSet = newSetStones.FirstOrDefault(s => s.VisualSet != newSet && s.VisualSet != oldSet);
-                                                if (removeSet != null)
+                                                var splitStone = newSetStones.FirstOrDefault(s => s.VisualSet != newSet && s.VisualSet != oldSet);
+                                                if (splitStone != null)
                                                 {
-                                                    this.Game.VisualSets.Remove(removeSet.VisualSet);
+                                                    this.Game.VisualSets.Remove(splitStone.VisualSet);
                                                 }
 
                                                 
@@ -568,7 +566,7 @@ namespace Rummi.Models
                         // The rack slot is the drop x divided by the 60-pixel tile width, rounded,
                         // then clamped to 0..Count. For example x=150 gives slot 2 or 3 by
                         // banker's rounding (2.5 rounds to 2).
-                        var ix = Math.Round(pt.X/60, 0);
+                        var ix = Math.Round(pt.X/Game.StoneWidth, 0);
                         ix = Math.Min(RackStones.Count, Math.Max(0, ix));
 
                         this.RackStones.Insert((int) ix, stone);
@@ -642,8 +640,7 @@ namespace Rummi.Models
                     var visualSets = this.Game.VisualSets.Where(s => s.Set == null);
                     if (visualSets.Any())
                     {
-                        int sum = visualSets.Sum(s => s.Total);
-                        return sum;
+                        return visualSets.Sum(s => s.Total);
                     }
                 }
                 return null;
@@ -706,7 +703,7 @@ namespace Rummi.Models
             // The hit rectangle snaps to the 60-pixel column grid and 95-pixel row grid. For
             // example pt (130, 100) gives x=120, y=(115/95)*95=95, and with 3 stones the width is
             // 180.
-            var stoneRect = new Rect( ((int)pt.X / 60) * 60, ( ((int)pt.Y +15)/ 95) * 95, 60 * set.Stones.Count, 77);
+            var stoneRect = new Rect( ((int)pt.X / Game.StoneWidth) * Game.StoneWidth, ( ((int)pt.Y +15)/ Game.StoneHeight) * Game.StoneHeight, Game.StoneWidth * set.Stones.Count, 77);
 
             VisualSet newSet = this.Game.VisualSets.FirstOrDefault(vs => vs != set && vs.Rect.IntersectsWith(stoneRect));
 
@@ -808,7 +805,7 @@ namespace Rummi.Models
                 // the rack bounds. An IndexOf of -1 makes Move throw, and the empty catch ignores
                 // that.
                 int ix1 = this.RackStones.IndexOf(stone);
-                x = x / 60;
+                x = x / Game.StoneWidth;
                 int ix2 = Math.Min(this.RackStones.Count - 1, Math.Max(0, ix1 + x));
                 this.RackStones.Move(ix1, ix2);
             }

@@ -146,7 +146,7 @@ namespace Rummi.Models
             {
                 stone.OldX = x;
                 stone.OldY = Y;
-                x += 60;
+                x += Game.StoneWidth;
             }
         }
 
@@ -157,7 +157,7 @@ namespace Rummi.Models
         {
             // One grid column is 60 pixels wide and one row is 95 pixels high; SetPos uses the
             // same sizes to go back from pixels to cells.
-            get { return Column * 60; }
+            get { return Column * Game.StoneWidth; }
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Rummi.Models
         /// </summary>
         public int Y
         {
-            get { return Row * 95; }
+            get { return Row * Game.StoneHeight; }
         }
 
         /// <summary>
@@ -180,14 +180,14 @@ namespace Rummi.Models
         public Rect GetRect(int size)
         {
             // Tiles are 77 pixels high, which leaves an 18 pixel gap inside the 95 pixel row.
-            return new Rect(X, Y, size * 60, 77);
+            return new Rect(X, Y, size * Game.StoneWidth, 77);
         }
 
         public Rect RectWithMargin
         {
             // Widens the rectangle by 10 pixels on each side; for 3 stones it starts at X - 10 and
             // is 200 wide.
-            get { return new Rect(X - 10, Y - 10, 20 + Stones.Count * 60, 95); }
+            get { return new Rect(X - 10, Y - 10, 20 + Stones.Count * Game.StoneWidth, 95); }
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Rummi.Models
                     && stone.VisualSet != this
                     && Stones.Count > 4
                     && IsValid
-                    && Stones.Contains(stone, (StoneValueColorComparer)StoneValueColorComparer.Current)
+                    && Stones.Contains(stone, StoneValueColorComparer.Current)
                     )
                 {
                     // This situation only occurs when moving an existing stone within a valid large run
@@ -592,13 +592,13 @@ namespace Rummi.Models
         /// </summary>
         public void ResetIsRun()
         {
-            var joker=Stones.Where(s => !s.IsJoker).Distinct(StoneColorComparer.Current).Count()<2;
+            var singleColor=Stones.Where(s => !s.IsJoker).Distinct(StoneColorComparer.Current).Count()<2;
             IsRun = true;
             if (!IsValid)
             {
                 IsRun = false;
                 if (!IsValid)
-                    IsRun = joker;
+                    IsRun = singleColor;
             }
             OnPropertyChanged(() => IsValid);
             OnPropertyChanged(() => Total);
@@ -694,8 +694,8 @@ namespace Rummi.Models
         {
             // Rounds to the nearest cell, so x = 95 gives column 2; Row and Column then clamp the
             // value.
-            Column = (int)Math.Round(x / 60d,0);
-            Row = (int)Math.Round(y / 95d,0);
+            Column = (int)Math.Round(x / Game.StoneWidth,0);
+            Row = (int)Math.Round(y / Game.StoneHeight,0);
         }
     }
 }
