@@ -13,8 +13,7 @@ namespace Rummi.Converters
         {
             // A true value gives column 0 and false gives column 2; the value must be a boolean or
             // the cast throws.
-            var d = (bool)value ? 0 : 2;
-            return d;
+            return (bool)value ? 0 : 2;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, string language)

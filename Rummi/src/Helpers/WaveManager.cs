@@ -126,7 +126,7 @@ namespace Rummi.Helpers
             soundfile, SharpDX.IO.NativeFileMode.Open, SharpDX.IO.NativeFileAccess.Read, SharpDX.IO.NativeFileShare.Read))
          using (var soundStream = new SoundStream(stream))
          {
-            AudioBufferAndMetaData buffer = new AudioBufferAndMetaData
+            return new AudioBufferAndMetaData
             {
                Stream = soundStream.ToDataStream(),
                AudioBytes = (int)soundStream.Length,
@@ -134,7 +134,6 @@ namespace Rummi.Helpers
                WaveFormat = soundStream.Format,
                DecodedPacketsInfo = soundStream.DecodedPacketsInfo,
             };
-            return buffer;
          }
       }
 

@@ -13,13 +13,12 @@ namespace Rummi.Selectors
         protected override DataTemplate SelectTemplateCore(object item, DependencyObject container)
         {
             FrameworkElement fe = container as FrameworkElement;
-            Binding binding;
             // Each container is bound to its set's Row, Column and stone count, so the grid moves
             // and resizes it when these change.
-            fe.SetBinding(Grid.RowProperty, binding = new Binding { Path = new PropertyPath("Row") });
-            fe.SetBinding(Grid.ColumnProperty, binding = new Binding { Path = new PropertyPath("Column") });
+            fe.SetBinding(Grid.RowProperty, new Binding { Path = new PropertyPath("Row") });
+            fe.SetBinding(Grid.ColumnProperty, new Binding { Path = new PropertyPath("Column") });
             // The span follows the stone count, using this class as the converter.
-            fe.SetBinding(Grid.ColumnSpanProperty, binding = new Binding { Path = new PropertyPath("Stones.Count"), Converter = this });
+            fe.SetBinding(Grid.ColumnSpanProperty, new Binding { Path = new PropertyPath("Stones.Count"), Converter = this });
 
             return VisualSet;
 

@@ -138,11 +138,10 @@ namespace Rummi.ViewModels
       // The game is saved as JSON in the roaming folder. Loading passes ComputerPlayerNames so
       // restored computer players get their setting-backed names. A new Game is built only when
       // none can be loaded.
-      var sfiles = await StorageFileSettingValue<Game>.CreateAndLoadAsync(ApplicationData.Current.RoamingFolder, "CurrentGameX.json.txt"
+      Game.Current = await StorageFileSettingValue<Game>.CreateAndLoadAsync(ApplicationData.Current.RoamingFolder, "CurrentGameX.json.txt"
         , new Lazy<Game>(() => new Game()), (game) => JsonConvert.SerializeObject(new JsonGame(game)),
         json => new Game(JsonConvert.DeserializeObject<JsonGame>(json as string), this.ComputerPlayerNames));
 
-      Game.Current = sfiles;
       this.Game = Game.Current.Value;
       // A restored game always starts on the menu, even if it was saved mid-play. Resume switches
       // it back.
@@ -234,10 +233,10 @@ namespace Rummi.ViewModels
       await ReviewHelper.Value.ReviewAsync();
     }
 
-    private void OnStartLevel(string obj)
+    private void OnStartLevel(string levelName)
     {
       // A string that does not parse leaves level at the default GameLevel value.
-      Enum.TryParse<GameLevel>(obj, out var level);
+      Enum.TryParse<GameLevel>(levelName, out var level);
       this.Game.Level = level;
 
       this.OnNewGame();

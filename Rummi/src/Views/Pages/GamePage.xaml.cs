@@ -230,7 +230,7 @@ namespace Rummi.Views.Pages
 			var player = sender as ComputerPlayer;
 			// Gap between moves: AnimationSpeed 2 gives 240 ms, 1 gives 180 ms, anything else 120
 			// ms.
-			var ts2 = TimeSpan.FromMilliseconds(vm.AnimationSpeed.Value == 2 ? 240 : vm.AnimationSpeed.Value == 1 ? 180 : 120);
+			var ts2 = TimeSpan.FromMilliseconds(vm.AnimationSpeed.Value == (int)AnimationSpeed.Slow ? 240 : vm.AnimationSpeed.Value == (int)AnimationSpeed.Normal ? 180 : 120);
 			try
 			{
 				foreach (var item in e.Movements)
@@ -273,8 +273,7 @@ namespace Rummi.Views.Pages
 							Value = Visibility.Visible,
 							KeyTime = ts1
 						});
-						EventHandler<object> workaroundHandler = null;
-						workaround.Completed += workaroundHandler = (ss, ee) =>
+						workaround.Completed += (ss, ee) =>
 						{
 							player.RackStones2.Remove(item.Stone);
 						};
@@ -293,12 +292,12 @@ namespace Rummi.Views.Pages
 					// 909 ms.
 					var msMin = 1000;
 					var msFactor = 1.1;
-					if (vm.AnimationSpeed.Value == 0)
+					if (vm.AnimationSpeed.Value == (int)AnimationSpeed.Fast)
 					{
 						msMin = 500;
 						msFactor = 1.5;
 					}
-					if (vm.AnimationSpeed.Value == 1)
+					if (vm.AnimationSpeed.Value == (int)AnimationSpeed.Normal)
 					{
 						msMin = 750;
 						msFactor = 1.3;
@@ -350,9 +349,9 @@ namespace Rummi.Views.Pages
 				}
 				// ts1 now ends with one gap after the last move. Speeds 2 and 1 add Game.Delay or
 				// half of it; speed 0 keeps the storyboard's natural length.
-				if (vm.AnimationSpeed.Value == 2)
+				if (vm.AnimationSpeed.Value == (int)AnimationSpeed.Slow)
 					this._storyboardComputerAnimation.Duration = ts1.Add(TimeSpan.FromMilliseconds(Game.Delay));
-				if (vm.AnimationSpeed.Value == 1)
+				if (vm.AnimationSpeed.Value == (int)AnimationSpeed.Normal)
 					this._storyboardComputerAnimation.Duration = ts1.Add(TimeSpan.FromMilliseconds(Game.Delay / 2));
 				// Awaits completion; any failure is swallowed and the finally block always runs.
 				await this._storyboardComputerAnimation.BeginAsync();
@@ -520,7 +519,6 @@ namespace Rummi.Views.Pages
 					if (tt == null || this._dragStone == null || r.DataContext != this._dragStone)
 						return;
 
-					DispatchedHandler workaround = null;
 					Transition[] tc = null;
 
 					vm.Game.IsDragging = false;
@@ -586,7 +584,7 @@ namespace Rummi.Views.Pages
 					// null.
 					if (this._transitionCollection != null && tc != null && this.Dispatcher != null)
 					{
-						await this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, workaround ?? (workaround = async () =>
+						await this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, async () =>
 						{
 							await Task.Delay(50);
 							foreach (var t in tc)
@@ -596,7 +594,7 @@ namespace Rummi.Views.Pages
 							VisualSet visualSet = ds.VisualSet;
 							if (visualSet != null)
 								vm.Game.FixOverlap(visualSet);
-						}));
+						});
 					}
 				}
 				finally
@@ -625,14 +623,14 @@ namespace Rummi.Views.Pages
 				{
 					this._grid.ColumnDefinitions.Add(new ColumnDefinition()
 						{
-							Width = new GridLength(60, GridUnitType.Pixel)
+							Width = new GridLength(Game.StoneWidth, GridUnitType.Pixel)
 						});
 				}
 				for (var r = 0; r < Game.Rows; r++)
 				{
 					this._grid.RowDefinitions.Add(new RowDefinition()
 					{
-						Height = new GridLength(95, GridUnitType.Pixel)
+						Height = new GridLength(Game.StoneHeight, GridUnitType.Pixel)
 					});
 				}
 
@@ -674,7 +672,7 @@ namespace Rummi.Views.Pages
 					{
 						this._grid.ColumnDefinitions.Insert(0, new ColumnDefinition()
 						{
-							Width = new GridLength(60, GridUnitType.Pixel)
+							Width = new GridLength(Game.StoneWidth, GridUnitType.Pixel)
 						});
 					}
 
@@ -686,7 +684,7 @@ namespace Rummi.Views.Pages
 					{
 						this._grid.RowDefinitions.Insert(0, new RowDefinition()
 						{
-							Height = new GridLength(95, GridUnitType.Pixel)
+							Height = new GridLength(Game.StoneHeight, GridUnitType.Pixel)
 						});
 					}
 
@@ -762,7 +760,6 @@ namespace Rummi.Views.Pages
 			var r = sender as FrameworkElement;
 			if (r != null && r.PointerCaptures != null && r.PointerCaptures.Count == 1 && ds != null && r.DataContext == ds)
 			{
-				DispatchedHandler workaround = null;
 				Transition[] rackTrans;
 				Transition[] bordTrans = null;
 
@@ -809,8 +806,8 @@ namespace Rummi.Views.Pages
 					}
 					else
 					{
-						ds.Column += (int)Math.Round(tt.TranslateX / 60, 0);
-						ds.Row += (int)Math.Round(tt.TranslateY / 95, 0);
+						ds.Column += (int)Math.Round(tt.TranslateX / Game.StoneWidth, 0);
+						ds.Row += (int)Math.Round(tt.TranslateY / Game.StoneHeight, 0);
 					}
 
 				}
@@ -820,7 +817,7 @@ namespace Rummi.Views.Pages
 				this._dragSet = null;
 				if (this._transitionCollection != null && bordTrans != null)
 				{
-					this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, workaround ?? (workaround = async () =>
+					this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, async () =>
 					{
 						await Task.Delay(50);
 						foreach (var t in bordTrans)
@@ -828,7 +825,7 @@ namespace Rummi.Views.Pages
 							this._transitionCollection.Add(t);
 						}
 						vm.Game.FixOverlap(ds);
-					}));
+					});
 				}
 			}
 		}
@@ -839,17 +836,16 @@ namespace Rummi.Views.Pages
 		/// </summary>
 		private void ResetRackTransitions(Transition[] list)
 		{
-			DispatchedHandler workaround = null;
 			if ((null != this.rackTransitionCollection) && (null != list))
 			{
-				this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, workaround ?? (workaround = async () =>
+				this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, async () =>
 				{
 					await Task.Delay(50);
 					foreach (var t in list)
 					{
 						rackTransitionCollection.Add(t);
 					}
-				}));
+				});
 			}
 		}
 
@@ -858,17 +854,16 @@ namespace Rummi.Views.Pages
 		/// </summary>
 		private void ResetBordTransitions(Transition[] list)
 		{
-			DispatchedHandler workaround = null;
 			if ((null != this._transitionCollection) && (null != list))
 			{
-				this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, workaround ?? (workaround = async () =>
+				this.Dispatcher.RunAsync(CoreDispatcherPriority.Low, async () =>
 				{
 					await Task.Delay(50);
 					foreach (var t in list)
 					{
 						_transitionCollection.Add(t);
 					}
-				}));
+				});
 			}
 		}
 
@@ -989,9 +984,8 @@ namespace Rummi.Views.Pages
 		/// </summary>
 		private double CalculateScale()
 		{
-			var scale = Math.Max(((FrameworkElement)this.panelSpelBord).ActualHeight / ((FrameworkElement)this.panelGame).ActualHeight,
-				((FrameworkElement)this.panelSpelBord).ActualWidth / ((FrameworkElement)this.panelGame).ActualWidth);
-			return scale;
+			return Math.Max(this.panelSpelBord.ActualHeight / this.panelGame.ActualHeight,
+				this.panelSpelBord.ActualWidth / this.panelGame.ActualWidth);
 		}
 
 		/// <summary>
@@ -999,9 +993,8 @@ namespace Rummi.Views.Pages
 		/// </summary>
 		private double CalculateScaleRack()
 		{
-			var scale = Math.Max(((FrameworkElement)this.Bordje).ActualHeight / ((FrameworkElement)this.panelRack).ActualHeight,
-				((FrameworkElement)this.Bordje).ActualWidth / ((FrameworkElement)this.panelRack).ActualWidth);
-			return scale;
+			return Math.Max(this.Bordje.ActualHeight / this.panelRack.ActualHeight,
+				this.Bordje.ActualWidth / this.panelRack.ActualWidth);
 		}
 
 		private void HideAd()
@@ -1046,11 +1039,11 @@ namespace Rummi.Views.Pages
 					else
 						stoneSize = stoneSize * 1.15;
 				}
-				if (ViewModel.StoneSize.Value == 0)
+				if (ViewModel.StoneSize.Value == (int)StoneSize.Small)
 				{
 					stoneSize = stoneSize * 1.2;
 				}
-				if (ViewModel.StoneSize.Value == 2)
+				if (ViewModel.StoneSize.Value == (int)StoneSize.Large)
 				{
 					stoneSize = stoneSize / 1.3;
 				}
