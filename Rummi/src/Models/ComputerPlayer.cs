@@ -1297,7 +1297,7 @@ namespace Rummi.Models
                 }
                 else
                 {
-                    set = new Set(this.Game.CaculateNewSetId(), grp);
+                    set = new Set(this.Game.CalculateNewSetId(), grp);
                     grp.Set = set;
                     this.Game.Sets.Add(set);
                     this.Game.Trace("ApplyStoneGroup add {0}", set);
@@ -1308,7 +1308,7 @@ namespace Rummi.Models
                     set.VisualSet = vs3;
                     vs3.Set = set;
                     this.Game.VisualSets.Add(vs3);
-                    this.Game.RepostionVisualSet(vs3, set.Stones.Count);
+                    this.Game.RepositionVisualSet(vs3, set.Stones.Count);
                     vs3.IsLocked = true;
                 }
                 foreach (var item in grp.AddedStones)

@@ -4,7 +4,7 @@
  * turn to the first player. The JsonGame constructor rebuilds the same state from saved stone IDs
  * instead. At the end of each turn, SetNextPlayer resolves overlaps, checks that Sets and
  * VisualSets agree, draws an extra tile if needed and saves. It then either passes the turn on or
- * lets IsFinished score the game. FixOverlap and RepostionVisualSet work on the static Columns and
+ * lets IsFinished score the game. FixOverlap and RepositionVisualSet work on the static Columns and
  * Rows grid, which ExtraSize grows when no free spot is left.
  */
 using Newtonsoft.Json;
@@ -601,7 +601,7 @@ namespace Rummi.Models
 
         /// <summary>
         /// Discards the existing Sets and makes one new Set per VisualSet. Because Sets grows
-        /// during the loop, CaculateNewSetId hands out 1, 2, 3 and so on. Every stone's VisualSet
+        /// during the loop, CalculateNewSetId hands out 1, 2, 3 and so on. Every stone's VisualSet
         /// and Set links are rewritten to match.
         /// </summary>
         public void SyncSetsWithVisualSets()
@@ -609,7 +609,7 @@ namespace Rummi.Models
             Sets.Clear();
             foreach (var vs in VisualSets)
             {
-                var set = new Set(CaculateNewSetId(), vs);
+                var set = new Set(CalculateNewSetId(), vs);
                 Sets.Add(set);
 
                 foreach (var st in vs.Stones)
@@ -623,7 +623,7 @@ namespace Rummi.Models
         /// <summary>
         /// Returns 1 for no sets, otherwise one above the highest id: ids 1 and 4 give 5.
         /// </summary>
-        internal int CaculateNewSetId()
+        internal int CalculateNewSetId()
         {
             if (Sets.Count == 0)
             {
@@ -706,14 +706,14 @@ namespace Rummi.Models
 
         private bool _isFinished;
 
-        #region RepostionVisualSet
+        #region RepositionVisualSet
         /// <summary>
         /// Moves vs to the nearest free spot. Rows are tried outward from the current row (r, r-1,
         /// r+1, r-2, ...), and within each row the columns in the same outward order. A size of -1
         /// means the set's own stone count. If no spot fits, ExtraSize grows the grid by one row
         /// and one column, and vs keeps its position.
         /// </summary>
-        internal void RepostionVisualSet(VisualSet vs, int size = -1)
+        internal void RepositionVisualSet(VisualSet vs, int size = -1)
         {
             if (size == -1)
             {
@@ -795,7 +795,7 @@ namespace Rummi.Models
                 }
             }
         }
-        #endregion RepostionVisualSet
+        #endregion RepositionVisualSet
 
         #region FixOverlap
         /// <summary>
@@ -828,7 +828,7 @@ namespace Rummi.Models
             var itemRect = item.Rect;
             if (item.Column + item.Stones.Count >= Columns || item.Row >= Rows)
             {
-                RepostionVisualSet(item);
+                RepositionVisualSet(item);
                 return;
             }
 
@@ -848,7 +848,7 @@ namespace Rummi.Models
                     }
                     if (old == visualSet.Column)
                     {
-                        RepostionVisualSet(visualSet);
+                        RepositionVisualSet(visualSet);
                     }
                     else
                     {
@@ -889,7 +889,7 @@ namespace Rummi.Models
                     }
                     if (old == visualSet.X)
                     {
-                        RepostionVisualSet(visualSet);
+                        RepositionVisualSet(visualSet);
                     }
                     else
                     {

@@ -752,7 +752,7 @@ namespace Rummi.Models
                                           this.Game.VisualSets.Remove(set);
 
                                           newSet.SyncStones();
-                                          this.Game.RepostionVisualSet(newSet);
+                                          this.Game.RepositionVisualSet(newSet);
 
 
                                       }
@@ -780,8 +780,8 @@ namespace Rummi.Models
                                             newSet.SyncStones();
                                             newSet.ResetIsRun();
 
-                                            this.Game.RepostionVisualSet(newSet);
-                                            this.Game.RepostionVisualSet(set);
+                                            this.Game.RepositionVisualSet(newSet);
+                                            this.Game.RepositionVisualSet(set);
                                         }
                                         finally
                                         {

@@ -456,7 +456,7 @@ namespace Rummi.Models
 
                         vs.Row = this.Row;
 
-                        game.RepostionVisualSet(vs);
+                        game.RepositionVisualSet(vs);
 
                         i1 = stoneindex; // insert in the middle
                     }
